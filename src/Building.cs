@@ -321,19 +321,19 @@ namespace OpenSea
 
             // WriteOnly buffers cannot be read back, so the arrays stay as the CPU copy.
             frontbackVertexBuffer = new VertexBuffer(Constants.ContentConsts.device, 
-                                verticesFrontback.Length * VertexPositionNormalTexture.SizeInBytes, BufferUsage.WriteOnly);
+                                typeof(VertexPositionNormalTexture), verticesFrontback.Length, BufferUsage.WriteOnly);
             frontbackVertexBuffer.SetData<VertexPositionNormalTexture>(verticesFrontback);
 
             sidesVertexBuffer = new VertexBuffer(Constants.ContentConsts.device,
-                                verticesSides.Length * VertexPositionNormalTexture.SizeInBytes, BufferUsage.WriteOnly);
+                                typeof(VertexPositionNormalTexture), verticesSides.Length, BufferUsage.WriteOnly);
             sidesVertexBuffer.SetData<VertexPositionNormalTexture>(verticesSides);
 
             roofVertexBuffer = new VertexBuffer(Constants.ContentConsts.device,
-                                verticesRoof.Length * VertexPositionNormalTexture.SizeInBytes, BufferUsage.WriteOnly);
+                                typeof(VertexPositionNormalTexture), verticesRoof.Length, BufferUsage.WriteOnly);
             roofVertexBuffer.SetData<VertexPositionNormalTexture>(verticesRoof);
 
 
-            texturedVertexDeclaration = new VertexDeclaration(Constants.ContentConsts.device,
+            texturedVertexDeclaration = new VertexDeclaration(
                                                               VertexPositionNormalTexture.VertexElements);
         }
     }

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Constants;
+using OpenSea.Constants;
 #endregion
 
 namespace OpenSea

@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics.PackedVector;
-using Constants;
+using OpenSea.Constants;
 
 namespace OpenSea
 {

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Constants;
+using OpenSea.Constants;
 
 namespace OpenSea
 {
@@ -90,9 +90,9 @@ namespace OpenSea
             vertices[5].TextureCoordinate.Y = 1;
 
             // The buffer is filled but Draw reads from the vertices array.
-            vertexBuffer = new VertexBuffer(ContentConsts.device, vertices.Length * VertexPositionNormalTexture.SizeInBytes, BufferUsage.WriteOnly);
+            vertexBuffer = new VertexBuffer(ContentConsts.device, typeof(VertexPositionNormalTexture), vertices.Length, BufferUsage.WriteOnly);
             vertexBuffer.SetData(vertices);
-            texturedVertexDeclaration = new VertexDeclaration(ContentConsts.device, VertexPositionNormalTexture.VertexElements);
+            texturedVertexDeclaration = new VertexDeclaration(VertexPositionNormalTexture.VertexElements);
         }
     }
 }

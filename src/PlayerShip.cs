@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
 
-using Constants;
+using OpenSea.Constants;
 namespace OpenSea
 {
     /// <summary>

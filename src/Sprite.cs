@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 
-using Constants;
+using OpenSea.Constants;
 
 namespace OpenSea
 {
@@ -30,6 +30,16 @@ namespace OpenSea
         float scale;
 
         string assetName = "";
+
+        /// <summary>
+        /// Named draw types: alphaed fades on top of everything, alphaedWithRotation turns and
+        /// fades in the camera's additive pass.
+        /// </summary>
+        public enum Type : byte
+        {
+            alphaed = 1,
+            alphaedWithRotation = 4
+        }
 
         public int X
         {
@@ -290,14 +300,14 @@ namespace OpenSea
             // turns about point 32,16, unlike the plain modes that use Origin.
             if (image != null)
                 cameraSpriteBatch.Draw(image, position, null,
-                    new Color(255, 255, 255, (byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation,
+                    new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation,
                     new Vector2(image.Width / 2, image.Height / 2), scale, SpriteEffects.None, layer);
         }
         private void DrawCameraAdditive2D(SpriteBatch cameraSpriteBatch)
         {
             if (image != null)
                 cameraSpriteBatch.Draw(image, position, null,
-                    new Color(255, 255, 255, (byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation,
+                    new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation,
                     new Vector2(image.Width / 2, image.Height / 2), scale, SpriteEffects.None, layer);
         }
 
@@ -309,21 +319,21 @@ namespace OpenSea
             // the full texture height.
             if (image != null)
                 spriteBatch.Draw(image, new Rectangle((int)position.X, (int)position.Y, image.Width - (image.Width - widthLimit), image.Height), 
-                    new Rectangle(0, 0, widthLimit, heightLimit), new Color(255, 255, 255, (byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation, origin, 
+                    new Rectangle(0, 0, widthLimit, heightLimit), new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation, origin, 
                                                                                                                         SpriteEffects.None, layer);
         }
 
         protected void DrawWithScale(SpriteBatch spriteBatch)
         {
             if (image != null)
-                spriteBatch.Draw(image, position, null, new Color(255, 255, 255, (byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation, origin, scale,
+                spriteBatch.Draw(image, position, null, new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation, origin, scale,
                                                                                                     SpriteEffects.None, layer);
         }
 
         protected void DrawImmediate(SpriteBatch spriteBatch)
         {
             if (image != null)
-                spriteBatch.Draw(image, position, new Color(255, 255, 255, alphaValue));
+                spriteBatch.Draw(image, position, new Color(255, 255, 255, (int)alphaValue));
         }
 
         /// <summary>

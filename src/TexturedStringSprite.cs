@@ -2,7 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 
-using Constants;
+using OpenSea.Constants;
 
 namespace OpenSea
 {
@@ -65,7 +65,7 @@ namespace OpenSea
             // The alpha byte is already within 0..255, so the clamp only converts it to the float
             // and back; the colour is white, so the text keeps its glyph colours and fades through
             // alpha.
-            spriteBatch.DrawString(font, text, position, new Color(255, 255, 255, (byte)MathHelper.Clamp((float)alpha, 0, 255)));
+            spriteBatch.DrawString(font, text, position, new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alpha, 0, 255)));
         }
 
 

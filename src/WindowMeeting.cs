@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Constants;
+using OpenSea.Constants;
 
 namespace OpenSea
 {

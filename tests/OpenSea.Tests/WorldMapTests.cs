@@ -1,0 +1,161 @@
+using System;
+using OpenSea;
+using Xunit;
+
+namespace OpenSea.Tests
+{
+    /// <summary>
+    /// Voyages on the world map. The meeting roll goes through MainDatabase.random, so the tests
+    /// put in a Random that always rolls the lowest number (a meeting) or the highest (none).
+    /// </summary>
+    [Collection("Game")]
+    public class WorldMapTests
+    {
+        class LowestRandom : Random
+        {
+            public override int Next(int minValue, int maxValue)
+            {
+                return minValue;
+            }
+        }
+
+        class HighestRandom : Random
+        {
+            public override int Next(int minValue, int maxValue)
+            {
+                return maxValue - 1;
+            }
+        }
+
+        const byte santoDomingo = 0;
+        const byte portRoyal = 1;
+
+        /// <summary>
+        /// Leaves Santo Domingo by the sea (the town's click on the waves) and sets the route a
+        /// click on Port Royal's mark sets.
+        /// </summary>
+        static void SetSailFromSantoDomingo()
+        {
+            GameRunner.EnterSantoDomingo();
+            WorldMapScene.ChangeSceneToWorldMap();
+            GameRunner.FinishFade();
+            MainDatabase.Route.route = portRoyal;
+        }
+
+        /// <summary>
+        /// Code 21's case in Button.ClickHandler.
+        /// </summary>
+        static void ClickCloseMap()
+        {
+            switch (MainDatabase.currentColony)
+            {
+                case 0:
+                    TownScene.ChangeSceneToSantoDomingo();
+                    break;
+                case 1:
+                    TownScene.ChangeSceneToPortRoyal();
+                    break;
+            }
+        }
+
+        static void SailUntilArrival(byte colony)
+        {
+            for (int i = 0; i < 2000 && MainDatabase.currentColony != colony; i++)
+            {
+                GameRunner.Frames(1);
+            }
+            Assert.Equal(colony, MainDatabase.currentColony);
+        }
+
+        [Fact]
+        public void VoyagePassesDaysArrivesAndCloseMapEntersTheTown()
+        {
+            Random random = MainDatabase.random;
+            MainDatabase.random = new HighestRandom();
+            try
+            {
+                SetSailFromSantoDomingo();
+                int day = MainDatabase.currentDay;
+                int month = MainDatabase.currentMonth;
+
+                SailUntilArrival(portRoyal);
+
+                Assert.True(MainDatabase.currentDay != day || MainDatabase.currentMonth != month);
+                Assert.Equal("Sprites/interface/buttons/navbar/close", GameInterface.CloseMapButton.IdleLoc);
+
+                ClickCloseMap();
+                GameRunner.FinishFade();
+
+                Assert.Equal(0, MainDatabase.InterfaceStatus.placement);
+                Assert.Equal("Sprites/interface/names/portRoyalBadge", GameInterface.locationNameBagde.AssetName);
+                Assert.True(GameInterface.locationNameBagde.Visible);
+            }
+            finally
+            {
+                MainDatabase.random = random;
+            }
+        }
+
+        [Fact]
+        public void CloseMapAtSeaEntersNoTown()
+        {
+            Random random = MainDatabase.random;
+            MainDatabase.random = new HighestRandom();
+            try
+            {
+                SetSailFromSantoDomingo();
+                GameRunner.Frames(60);
+
+                Assert.NotEqual(santoDomingo, MainDatabase.currentColony);
+                Assert.NotEqual(portRoyal, MainDatabase.currentColony);
+                Assert.Equal("Sprites/interface/buttons/navbar/closePassive", GameInterface.CloseMapButton.IdleLoc);
+
+                ClickCloseMap();
+                GameRunner.Frames(120);
+
+                Assert.Equal(1, MainDatabase.InterfaceStatus.placement);
+                Assert.False(GameInterface.locationNameBagde.Visible);
+
+                SailUntilArrival(portRoyal);
+            }
+            finally
+            {
+                MainDatabase.random = random;
+            }
+        }
+
+        [Fact]
+        public void MeetingStopsSailingUntilKeepSailing()
+        {
+            Random random = MainDatabase.random;
+            MainDatabase.random = new LowestRandom();
+            try
+            {
+                SetSailFromSantoDomingo();
+                int day = MainDatabase.currentDay;
+                for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
+                {
+                    GameRunner.Frames(1);
+                }
+                MainDatabase.random = new HighestRandom();
+
+                day = MainDatabase.currentDay;
+                GameRunner.Frames(120);
+                Assert.Equal(day, MainDatabase.currentDay);
+                Assert.NotEqual(portRoyal, MainDatabase.currentColony);
+
+                // Code 23: keep sailing.
+                WorldMapScene.ChangeContentToDefalut();
+                WorldMapScene.ContinueSailingRoute();
+                WindowMeeting.Hide();
+
+                SailUntilArrival(portRoyal);
+                Assert.NotEqual(day, MainDatabase.currentDay);
+            }
+            finally
+            {
+                MainDatabase.random = random;
+            }
+        }
+    }
+}
