@@ -23,8 +23,6 @@ namespace OpenSea
 
             cloudShadowSprite = new Sprite(x + 25, y + 25, @"Textures/cloud" + codeNum + "Shadow", 0.05f);
             cloudShadowSprite.Rotation = MainDatabase.Nautre.antiWindDirection + (float)System.Math.PI;
-
-            Engine.GameUpdated += UpdateCloud;
         }
 
         private void UpdateCloud()

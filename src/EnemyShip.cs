@@ -281,6 +281,7 @@ namespace OpenSea
                 sprite.X = 100;
                 sprite.Y = 100;
                 sprite.Rotation = 0f;
+                sprite.Hide();
                 PlayerShip.Hide();
                 KillEvents();
                 WindowBooty.OpenUsingSunkMode();

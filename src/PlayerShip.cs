@@ -77,7 +77,7 @@ namespace OpenSea
 
             health = MainDatabase.PlayerShip.maxHealth;
             velocity = Vector2.Zero;
-            sprite = new Sprite(0, 0, @"Textures/ship", 0.09f);
+            sprite = new Sprite(0, 0, @"Textures/ship", 0.09f, 3);
             sprite.Hide();
         }
  

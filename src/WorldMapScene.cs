@@ -62,7 +62,8 @@ namespace OpenSea
             portRoyalMark = new Sprite(300, 450, "Sprites/interface/map/portRoyalMark", 0.105f);
             portRoyalMark.Hide();
 
-            shipMark = new Sprite(0, 0, "Sprites/interface/map/shipMark", 0.105f);
+            // Above the colonies' marks, below the meeting window (0.1).
+            shipMark = new Sprite(0, 0, "Sprites/interface/map/shipMark", 0.102f);
             shipMark.Position = Anchor(santoDomingoMark);
             shipMark.Hide();
 

@@ -63,11 +63,23 @@ namespace OpenSea.Tests
         public static void Click(int x, int y)
         {
             Mouse.SetPosition(x, y);
+            // The game reads the pointer from X events; a small move after the warp sends one.
+            Xdotool("mousemove_relative 1 1");
             Frames(2);
             Xdotool("mousedown 1");
             Frames(3);
             Xdotool("mouseup 1");
             Frames(2);
+        }
+
+        /// <summary>
+        /// Clicks a button where it stands, for the codes whose work is written inside
+        /// Button.ClickHandler.
+        /// </summary>
+        public static void Click(Button button)
+        {
+            Click(button.ButtonImage.X + button.ButtonImage.SpriteTexture.Width / 2 - 1,
+                button.ButtonImage.Y + button.ButtonImage.SpriteTexture.Height / 2 - 1);
         }
 
         static void Xdotool(string arguments)

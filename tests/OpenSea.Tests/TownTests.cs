@@ -23,13 +23,7 @@ namespace OpenSea.Tests
         /// </summary>
         static void Click(System.Type window, string buttonName)
         {
-            Button button = (Button)Field(window, buttonName);
-            Mouse.SetPosition(button.ButtonImage.X + 5, button.ButtonImage.Y + 5);
-            GameRunner.Frames(2);
-            Process.Start("xdotool", "mousedown 1").WaitForExit();
-            GameRunner.Frames(2);
-            Process.Start("xdotool", "mouseup 1").WaitForExit();
-            GameRunner.Frames(2);
+            GameRunner.Click((Button)Field(window, buttonName));
         }
 
         [Fact]

@@ -43,19 +43,11 @@ namespace OpenSea.Tests
         }
 
         /// <summary>
-        /// Code 21's case in Button.ClickHandler.
+        /// The navbar's close-map button (code 21).
         /// </summary>
         static void ClickCloseMap()
         {
-            switch (MainDatabase.currentColony)
-            {
-                case 0:
-                    TownScene.ChangeSceneToSantoDomingo();
-                    break;
-                case 1:
-                    TownScene.ChangeSceneToPortRoyal();
-                    break;
-            }
+            GameRunner.Click(GameInterface.CloseMapButton);
         }
 
         static void SailUntilArrival(byte colony)
@@ -151,6 +143,44 @@ namespace OpenSea.Tests
 
                 SailUntilArrival(portRoyal);
                 Assert.NotEqual(day, MainDatabase.currentDay);
+            }
+            finally
+            {
+                MainDatabase.random = random;
+            }
+        }
+
+        [Fact]
+        public void BootyAfterAttackReturnsToTheVoyage()
+        {
+            Random random = MainDatabase.random;
+            MainDatabase.random = new LowestRandom();
+            try
+            {
+                SetSailFromSantoDomingo();
+                int day = MainDatabase.currentDay;
+                for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
+                {
+                    GameRunner.Frames(1);
+                }
+                MainDatabase.random = random;
+
+                // Code 22: attack.
+                BattleScene.ChangeSceneToBattle();
+                WindowMeeting.Hide();
+                GameRunner.FinishFade();
+                Assert.True(MainDatabase.is2DCameraActive);
+
+                // Code 25: the booty window's button.
+                WindowBooty.Hide();
+                WorldMapScene.ChangeSceneToWorldMap();
+                MainDatabase.random = new HighestRandom();
+                GameRunner.FinishFade();
+
+                Assert.False(MainDatabase.is2DCameraActive);
+                Assert.False(PlayerShip.ShipSprite.Visible);
+                Assert.False(EnemyShip.ShipSprite.Visible);
+                SailUntilArrival(portRoyal);
             }
             finally
             {
