@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using OpenSea;
 using Xunit;
@@ -13,19 +12,14 @@ namespace OpenSea.Tests
     [Collection("Game")]
     public class BattleTests
     {
-        static object Field(Type type, string name)
-        {
-            return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        }
-
         static bool BootyShown(byte mode)
         {
-            return ((Sprite)Field(typeof(WindowBooty), "windowImage")).Visible && (byte)Field(typeof(WindowBooty), "mode") == mode;
+            return ((Sprite)GameRunner.Field(typeof(WindowBooty), "windowImage")).Visible && (byte)GameRunner.Field(typeof(WindowBooty), "mode") == mode;
         }
 
         static Sprite GameOver
         {
-            get { return (Sprite)Field(typeof(GameInterface), "gameOver"); }
+            get { return (Sprite)GameRunner.Field(typeof(GameInterface), "gameOver"); }
         }
 
         /// <summary>
@@ -83,7 +77,7 @@ namespace OpenSea.Tests
             StartBattle(10);
             try
             {
-                var cameraPass = (Delegate)typeof(Engine).GetField("drawCamera2D", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var cameraPass = (Delegate)GameRunner.Field(typeof(Engine), "drawCamera2D");
                 Assert.Contains(cameraPass.GetInvocationList(), handler => handler.Target == PlayerShip.ShipSprite);
             }
             finally
@@ -211,7 +205,7 @@ namespace OpenSea.Tests
                 Assert.Equal(1, MainDatabase.InterfaceStatus.placement);
                 Assert.False(MainDatabase.is2DCameraActive);
                 Assert.False(EnemyShip.ShipSprite.Visible);
-                var updated = (Delegate)typeof(Engine).GetField("gameUpdated", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var updated = (Delegate)GameRunner.Field(typeof(Engine), "gameUpdated");
                 foreach (Delegate handler in updated.GetInvocationList())
                 {
                     Type owner = handler.Method.DeclaringType;

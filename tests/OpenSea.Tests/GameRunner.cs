@@ -90,6 +90,14 @@ namespace OpenSea.Tests
             }
         }
 
+        /// <summary>
+        /// A private static field of the game, for what a test reads that the game keeps to itself.
+        /// </summary>
+        public static object Field(Type type, string name)
+        {
+            return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
         public static void Frames(int n)
         {
             for (int i = 0; i < n; i++)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Xunit;
 
 namespace OpenSea.Tests
@@ -18,8 +17,7 @@ namespace OpenSea.Tests
         /// </summary>
         static List<StringSprite> Shown()
         {
-            Delegate draw2D = (Delegate)typeof(Engine)
-                .GetField("draw2D", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Delegate draw2D = (Delegate)GameRunner.Field(typeof(Engine), "draw2D");
             return draw2D.GetInvocationList().Select(d => d.Target).OfType<StringSprite>().ToList();
         }
 
@@ -181,8 +179,7 @@ namespace OpenSea.Tests
             int openY = france.Y;
 
             // What the close button (5) leaves for the window to read.
-            Button closeButton = (Button)typeof(WindowRelations)
-                .GetField("closeButton", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Button closeButton = (Button)GameRunner.Field(typeof(WindowRelations), "closeButton");
             closeButton.OnClick = true;
             GameRunner.Frames(2);
             Assert.True(france.Y > openY);

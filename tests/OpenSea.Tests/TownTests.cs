@@ -1,6 +1,3 @@
-using System.Diagnostics;
-using System.Reflection;
-using Microsoft.Xna.Framework.Input;
 using OpenSea;
 using Xunit;
 
@@ -12,18 +9,13 @@ namespace OpenSea.Tests
     [Collection("Game")]
     public class TownTests
     {
-        static object Field(System.Type window, string name)
-        {
-            return window.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        }
-
         /// <summary>
         /// Presses and releases the left button over a window's button with the real pointer,
         /// for the codes whose work is written inside Button.ClickHandler.
         /// </summary>
         static void Click(System.Type window, string buttonName)
         {
-            GameRunner.Click((Button)Field(window, buttonName));
+            GameRunner.Click((Button)GameRunner.Field(window, buttonName));
         }
 
         [Fact]
@@ -213,7 +205,7 @@ namespace OpenSea.Tests
             WindowTavern.HireCrew();
             Assert.Equal(13, MainDatabase.PlayerShip.currentCrew);
 
-            StringSprite newsText = (StringSprite)Field(typeof(WindowTavern), "newsText");
+            StringSprite newsText = (StringSprite)GameRunner.Field(typeof(WindowTavern), "newsText");
             MainDatabase.News.newsList.Clear();
             WindowTavern.HearTheNews();
             Assert.Equal("Nothing interesting happened", newsText.Text);

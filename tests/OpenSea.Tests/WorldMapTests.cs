@@ -50,6 +50,20 @@ namespace OpenSea.Tests
             GameRunner.Click(GameInterface.CloseMapButton);
         }
 
+        /// <summary>
+        /// Sets sail and sails until the first day passes, which meets a ship when random gives
+        /// its lowest value.
+        /// </summary>
+        static void SailUntilMeeting()
+        {
+            SetSailFromSantoDomingo();
+            int day = MainDatabase.currentDay;
+            for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
+            {
+                GameRunner.Frames(1);
+            }
+        }
+
         static void SailUntilArrival(byte colony)
         {
             for (int i = 0; i < 2000 && MainDatabase.currentColony != colony; i++)
@@ -123,15 +137,10 @@ namespace OpenSea.Tests
             MainDatabase.random = new LowestRandom();
             try
             {
-                SetSailFromSantoDomingo();
-                int day = MainDatabase.currentDay;
-                for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
-                {
-                    GameRunner.Frames(1);
-                }
+                SailUntilMeeting();
                 MainDatabase.random = new HighestRandom();
 
-                day = MainDatabase.currentDay;
+                int day = MainDatabase.currentDay;
                 GameRunner.Frames(120);
                 Assert.Equal(day, MainDatabase.currentDay);
                 Assert.NotEqual(portRoyal, MainDatabase.currentColony);
@@ -157,12 +166,7 @@ namespace OpenSea.Tests
             MainDatabase.random = new LowestRandom();
             try
             {
-                SetSailFromSantoDomingo();
-                int day = MainDatabase.currentDay;
-                for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
-                {
-                    GameRunner.Frames(1);
-                }
+                SailUntilMeeting();
                 MainDatabase.random = random;
 
                 // Code 22: attack.
