@@ -186,14 +186,17 @@ namespace OpenSea
                 Matrix.CreateRotationZ(sprite.Rotation) *
                 Matrix.CreateTranslation(sprite.X, sprite.Y, 0);
 
-            // Per-pixel collision of the two hulls; touching starts boarding, stops this ship and
-            // removes its update handler.
+            // Per-pixel collision of the two hulls; touching starts boarding, stops this ship, puts
+            // it back on its start point, as sinking does, and removes its update handler.
             if (CollectionOfMethods.TexturesCollide
                 (enemyShipColorArray, enemyMatrix,
                 playerShipColorArray, PlayerShip.PlayerShipMatrix))
             {
                 sprite.Hide();
                 speed = 0f;
+                sprite.X = 100;
+                sprite.Y = 100;
+                sprite.Rotation = 0f;
                 GameInterface.HealthBar.Hide();
                 GameInterface.LeftCannonsBar.Hide();
                 GameInterface.RightCannonsBar.Hide();

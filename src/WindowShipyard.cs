@@ -310,17 +310,20 @@ namespace OpenSea
             ShowShipyard();
         }
         /// <summary>
-        /// Takes repairCostSum from the balance and zeroes it. It neither checks that the player
-        /// can afford it nor touches PlayerShip.Health, and the repair cost label is not redrawn
-        /// here.
+        /// Takes repairCostSum from the balance, brings the ship and its health bar back to full
+        /// and zeroes the cost, then redraws the labels. It does not check that the player can
+        /// afford it.
         /// </summary>
         public static void RepairShip() //починка корабля
        {
            MainDatabase.currentBalance -= repairCostSum;
            MoneyStatus.UpdateBalance();
+           PlayerShip.Health = MainDatabase.PlayerShip.maxHealth;
+           GameInterface.HealthBar.SetToMax();
            // After zeroing, a second press in the same visit charges nothing until Show recomputes
            // the cost.
            repairCostSum = 0;
+           ShowShipyard();
        }
 
         //активация верфи

@@ -146,6 +146,37 @@ namespace OpenSea.Tests
             }
         }
 
+        /// <summary>
+        /// A boarding puts the enemy back on its start point, as sinking does, so the next battle
+        /// does not open with the hulls touching.
+        /// </summary>
+        [Fact]
+        public void BattleAfterABoardingCanBeFought()
+        {
+            StartBattle(10);
+            try
+            {
+                EnemyShip.ShipSprite.Position = PlayerShip.Position;
+                GameRunner.Frames(1);
+                Assert.True(BootyShown(0));
+
+                // Code 25 back to the map, then code 22 on the next meeting.
+                WindowBooty.Hide();
+                WorldMapScene.ChangeSceneToWorldMap();
+                GameRunner.FinishFade();
+                BattleScene.ChangeSceneToBattle();
+                GameRunner.FinishFade();
+
+                Assert.True(EnemyShip.ShipSprite.Visible);
+                Assert.True(PlayerShip.ShipSprite.Visible);
+                Assert.False(BootyShown(0));
+            }
+            finally
+            {
+                EndBattle();
+            }
+        }
+
         [Fact]
         public void BoardingWithTheSmallerCrewShowsGameOver()
         {

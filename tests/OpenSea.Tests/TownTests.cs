@@ -176,6 +176,25 @@ namespace OpenSea.Tests
         }
 
         [Fact]
+        public void ShipyardRepairRestoresHealthAndBar()
+        {
+            GameRunner.EnterSantoDomingo();
+            MainDatabase.currentBalance = 1000;
+            PlayerShip.Health = MainDatabase.PlayerShip.maxHealth - 30;
+            GameInterface.HealthBar.Decrease(60);
+            WindowShipyard.Show();
+
+            WindowShipyard.RepairShip();
+            Assert.Equal(MainDatabase.PlayerShip.maxHealth, PlayerShip.Health);
+            Assert.Equal(940, MainDatabase.currentBalance);
+            Assert.Equal("Ship's health: 50 / 50", ((StringSprite)GameRunner.Field(typeof(WindowShipyard), "shipHealth")).Text);
+            Assert.Equal("Repair cost: 0", ((StringSprite)GameRunner.Field(typeof(WindowShipyard), "repairCost")).Text);
+            var barMiddle = (Sprite)typeof(ProgressBar).GetField("middle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameInterface.HealthBar);
+            Assert.Equal(200, barMiddle.WidthLimit);
+            WindowShipyard.Hide();
+        }
+
+        [Fact]
         public void TavernHiresWithinBoundsAndTellsNews()
         {
             GameRunner.EnterSantoDomingo();
