@@ -144,7 +144,7 @@ namespace OpenSea
         #region Facades
 
             // Vertices 0–5 are the front face at Z = indentY + 10*increaseLengthY with a normal of
-            // -Z. Vertices 6–11 are the back face at Z = indentY - 20 with a normal of +Z. The U
+            // +Z. Vertices 6–11 are the back face at Z = indentY - 20 with a normal of -Z. The U
             // coordinate is flipped on the back face so its texture reads the same way from
             // outside.
             verticesFrontback = new VertexPositionNormalTexture[12];
@@ -152,63 +152,63 @@ namespace OpenSea
             // Top edge Y = 10 + 10*floors; for example, floors = 2 gives a top at 30 against a
             // bottom fixed at -10.
             verticesFrontback[0].Position = new Vector3(-10 + indentX - 10*increaseLengthX, 10 + 10*floors, indentY + 10*increaseLengthY);
-            verticesFrontback[0].Normal = new Vector3(0, 0, -1);
+            verticesFrontback[0].Normal = new Vector3(0, 0, 1);
             verticesFrontback[0].TextureCoordinate.X = 0;
             verticesFrontback[0].TextureCoordinate.Y = 0;
 
             verticesFrontback[1].Position = new Vector3(10 + indentX + 10 * increaseLengthX, -10, indentY + 10 * increaseLengthY);
-            verticesFrontback[1].Normal = new Vector3(0, 0, -1);
+            verticesFrontback[1].Normal = new Vector3(0, 0, 1);
             verticesFrontback[1].TextureCoordinate.X = 1;
             verticesFrontback[1].TextureCoordinate.Y = 1;
 
             verticesFrontback[2].Position = new Vector3(-10 + indentX - 10 * increaseLengthX, -10, indentY + 10 * increaseLengthY);
-            verticesFrontback[2].Normal = new Vector3(0, 0, -1);
+            verticesFrontback[2].Normal = new Vector3(0, 0, 1);
             verticesFrontback[2].TextureCoordinate.X = 0;
             verticesFrontback[2].TextureCoordinate.Y = 1;
 
             verticesFrontback[3].Position = new Vector3(10 + indentX + 10 * increaseLengthX, -10, indentY + 10 * increaseLengthY);
-            verticesFrontback[3].Normal = new Vector3(0, 0, -1);
+            verticesFrontback[3].Normal = new Vector3(0, 0, 1);
             verticesFrontback[3].TextureCoordinate.X = 1;
             verticesFrontback[3].TextureCoordinate.Y = 1;
 
             verticesFrontback[4].Position = new Vector3(-10 + indentX - 10 * increaseLengthX, 10 + 10 * floors, indentY + 10 * increaseLengthY);
-            verticesFrontback[4].Normal = new Vector3(0, 0, -1);
+            verticesFrontback[4].Normal = new Vector3(0, 0, 1);
             verticesFrontback[4].TextureCoordinate.X = 0;
             verticesFrontback[4].TextureCoordinate.Y = 0;
 
             verticesFrontback[5].Position = new Vector3(10 + indentX + 10 * increaseLengthX, 10 + 10 * floors, indentY + 10 * increaseLengthY);
-            verticesFrontback[5].Normal = new Vector3(0, 0, -1);
+            verticesFrontback[5].Normal = new Vector3(0, 0, 1);
             verticesFrontback[5].TextureCoordinate.X = 1;
             verticesFrontback[5].TextureCoordinate.Y = 0;
 
 
             verticesFrontback[6].Position = new Vector3(-10 + indentX - 10 * increaseLengthX, -10, -20 + indentY);
-            verticesFrontback[6].Normal = new Vector3(0, 0, 1);
+            verticesFrontback[6].Normal = new Vector3(0, 0, -1);
             verticesFrontback[6].TextureCoordinate.X = 1;
             verticesFrontback[6].TextureCoordinate.Y = 1;
 
             verticesFrontback[7].Position = new Vector3(10 + indentX + 10 * increaseLengthX, -10, -20 + indentY);
-            verticesFrontback[7].Normal = new Vector3(0, 0, 1);
+            verticesFrontback[7].Normal = new Vector3(0, 0, -1);
             verticesFrontback[7].TextureCoordinate.X = 0;
             verticesFrontback[7].TextureCoordinate.Y = 1;
 
             verticesFrontback[8].Position = new Vector3(10 + indentX + 10 * increaseLengthX, 10 + 10 * floors, -20 + indentY);
-            verticesFrontback[8].Normal = new Vector3(0, 0, 1);
+            verticesFrontback[8].Normal = new Vector3(0, 0, -1);
             verticesFrontback[8].TextureCoordinate.X = 0;
             verticesFrontback[8].TextureCoordinate.Y = 0;
 
             verticesFrontback[9].Position = new Vector3(10 + indentX + 10 * increaseLengthX, 10 + 10 * floors, -20 + indentY);
-            verticesFrontback[9].Normal = new Vector3(0, 0, 1);
+            verticesFrontback[9].Normal = new Vector3(0, 0, -1);
             verticesFrontback[9].TextureCoordinate.X = 0;
             verticesFrontback[9].TextureCoordinate.Y = 0;
 
             verticesFrontback[10].Position = new Vector3(-10 + indentX - 10 * increaseLengthX, 10 + 10 * floors, -20 + indentY);
-            verticesFrontback[10].Normal = new Vector3(0, 0, 1);
+            verticesFrontback[10].Normal = new Vector3(0, 0, -1);
             verticesFrontback[10].TextureCoordinate.X = 1;
             verticesFrontback[10].TextureCoordinate.Y = 0;
 
             verticesFrontback[11].Position = new Vector3(-10 + indentX - 10 * increaseLengthX, -10, -20 + indentY);
-            verticesFrontback[11].Normal = new Vector3(0, 0, 1);
+            verticesFrontback[11].Normal = new Vector3(0, 0, -1);
             verticesFrontback[11].TextureCoordinate.X = 1;
             verticesFrontback[11].TextureCoordinate.Y = 1;
 	    #endregion

@@ -50,11 +50,12 @@ namespace OpenSea
             SetDigitsDay(day[0], day[1]);
             if (monthN != null)
                 monthN.Hide();
-            // Rollover past December resets day and month but leaves currentYear as it is.
+            // Rollover past December resets day and month and begins the next year.
             if (MainDatabase.currentMonth > 12)
             {
                 MainDatabase.currentDay = 1;
                 MainDatabase.currentMonth = 1;
+                MainDatabase.currentYear++;
             }
             // Month picture sits after both day digits plus a 5 pixel gap, so the day sprites must
             // already exist.

@@ -197,14 +197,14 @@ namespace OpenSea
                 GameInterface.LeftCannonsBar.SetToZero();
             }
 
-            if (Keyboard.GetState().IsKeyDown(Keys.A))
+            if (Keyboard.GetState().IsKeyDown(Keys.A) && health > 0)
             {
                 if (MainDatabase.CargoGoods.cannonballsQuantity > 2)
                 {
                     FireCannonBallLeft();
                 }
             }
-            else if (Keyboard.GetState().IsKeyDown(Keys.D))
+            else if (Keyboard.GetState().IsKeyDown(Keys.D) && health > 0)
             {
                 if (MainDatabase.CargoGoods.cannonballsQuantity > 2)
                 {
@@ -213,8 +213,8 @@ namespace OpenSea
             }
 
             // Reload tick. The counter is a byte, and the bar rises in step with it until it
-            // reaches exactly 100.
-            if (stopFiringLeft == true)
+            // reaches exactly 100; a locked battery at 100 (a sunk ship) stays there.
+            if (stopFiringLeft == true && fireWaitLeft < 100)
             {
                 fireWaitLeft++;
                 GameInterface.LeftCannonsBar.Increase();
@@ -225,7 +225,7 @@ namespace OpenSea
                 }
             }
 
-            if (stopFiringRight == true)
+            if (stopFiringRight == true && fireWaitRight < 100)
             {
                 fireWaitRight++;
                 GameInterface.RightCannonsBar.Increase();
@@ -238,13 +238,14 @@ namespace OpenSea
 
         /// <summary>
         /// Drops a wake particle about every interval ms of game time, and none once the ship is
-        /// sunk. The list only grows in the code shown here.
+        /// sunk. Particles that have faded out are dropped from the list first.
         /// </summary>
         private static void AddWaterTrack()
         {
             timer += ContentConsts.gameTimeMilleseconds;
             if (timer > interval && health > 0)
             {
+                trackList.RemoveAll(track => track.Passive);
                 trackList.Add(new WaterTrackParticle(sprite.X, sprite.Y));
                 timer = 0.0f;
             }

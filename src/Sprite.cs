@@ -348,7 +348,7 @@ namespace OpenSea
 
         public bool MouseOver()
         {
-            if (visible)
+            if (visible && image != null)
             {
                 // The bounds test uses the unscaled texture size and the top-left position, so it
                 // matches sprites drawn with drawType 0 and scale 1.

@@ -57,7 +57,7 @@ namespace OpenSea
         #endregion
 
         /// <summary>
-        /// InitDataMembers leaves visible false, so Show() really subscribes Draw.
+        /// Both InitDataMembers leave visible false, so Show() really subscribes the draw handler.
         /// </summary>
         public StringSprite(int x, int y, string text, SpriteFont font, Color color)
         {
@@ -65,10 +65,6 @@ namespace OpenSea
             Show();
         }
 
-        /// <summary>
-        /// This overload sets visible to true before Show(), so Show() does nothing and no draw
-        /// handler is registered until Hide() and then Show() are called.
-        /// </summary>
         public StringSprite(int x, int y, string text, SpriteFont font, Color color, byte drawType)
         {
             InitDataMembers(x, y, text, font, color, drawType);
@@ -91,7 +87,7 @@ namespace OpenSea
             this.drawType = drawType;
             // The start alpha is 225, not fully opaque.
             alphaValue = 225;
-            visible = true;
+            visible = false;
             position = new Vector2(x, y);
             this.text = text;
             this.font = font;

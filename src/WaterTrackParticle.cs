@@ -4,11 +4,18 @@ namespace OpenSea
 {
     /// <summary>
     /// One mark of the player ship's wake, left at a point of the battle's world. It fades out
-    /// and then takes itself off the update and the camera pass.
+    /// and then takes itself off the update and the camera pass; Passive then turns true, so its
+    /// owner can drop it.
     /// </summary>
     class WaterTrackParticle
     {
         Sprite trackSprite;
+        bool passive;
+
+        public bool Passive
+        {
+            get { return passive; }
+        }
 
         public WaterTrackParticle(int x, int y)
         {
@@ -45,6 +52,7 @@ namespace OpenSea
             {
                 trackSprite.Hide();
                 KillEvents();
+                passive = true;
             }
         }
     }

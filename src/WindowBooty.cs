@@ -135,7 +135,7 @@ namespace OpenSea
             mode = 1;
 
             windowImage.Show();
-            text.Text = "@@@Congratulations! You and your faithful crew \r\nwon the boarding battle. Now is a time for a \r\nbooty. Let's see what they have...";
+            text.Text = "Congratulations! You and your faithful crew \r\nsank the enemy ship. Now is a time for a \r\nbooty. Let's see what is left of it...";
             text.Show();
 
             continueSailingButton.Show();

@@ -128,7 +128,8 @@ namespace OpenSea
 
         /// <summary>
         /// Called on each arrival in a colony. If the player prayed, praying is re-enabled and
-        /// respect falls by 1 but never below 1. Tavern willingness is not rescaled on this drop.
+        /// respect falls by 1 but never below 1. Tavern willingness is rescaled on this drop as in
+        /// Pray.
         /// </summary>
         public static void ResumePray()
         {
@@ -138,7 +139,11 @@ namespace OpenSea
 
                 if (MainDatabase.playerRespect - 1 > 0)
                 {
+                    MainDatabase.Taverns.willingToServePortRoyal /= MainDatabase.playerRespect;
+                    MainDatabase.Taverns.willingToServeSantoDomingo /= MainDatabase.playerRespect;
                     MainDatabase.playerRespect--;
+                    MainDatabase.Taverns.willingToServePortRoyal *= MainDatabase.playerRespect;
+                    MainDatabase.Taverns.willingToServeSantoDomingo *= MainDatabase.playerRespect;
                 }
             }
         }
@@ -211,9 +216,8 @@ namespace OpenSea
                 MainDatabase.Taverns.willingToServePortRoyal /= MainDatabase.playerRespect;
                 MainDatabase.Taverns.willingToServeSantoDomingo /= MainDatabase.playerRespect;
 
-                // The cast to byte wraps for sums of 25600 or more, so very large donations can
-                // add less respect than the division gives.
-                if (MainDatabase.playerRespect + (byte)(donationSum / 100) < 11)
+                // Compared before the cast to byte, so a sum of 25600 or more reaches the cap.
+                if (MainDatabase.playerRespect + donationSum / 100 < 11)
                 {
                     MainDatabase.playerRespect += (byte)(donationSum / 100);
                 }

@@ -49,7 +49,7 @@ namespace OpenSea
             part1.Hide();
 
             // country is placed 5 pixels after part1's measured width using the initial text.
-            // Later changes to part1.Text do not move it.
+            // Show places it again after each meeting sets part1.Text.
             country = new StringSprite(part1.X + (int)part1.Font.MeasureString(part1.Text).X + 5, 350,
                 "0", ContentConsts.theContentManager.Load<SpriteFont>("Fonts/DefaultFont"),InterfaceConsts.colorInfo_2);
             country.Hide();
@@ -148,10 +148,12 @@ namespace OpenSea
                 default:
                     break;
             }
+            country.X = part1.X + (int)part1.Font.MeasureString(part1.Text).X + 5;
         }
 
         private static void PeaceMode()
         {
+            part1.Text = "Captain, I see a";
             part1.Show();
             country.Show();
             windowImage.Show();

@@ -297,8 +297,10 @@ namespace OpenSea
                 MainDatabase.PlayerShip.currentCrew = MainDatabase.PlayerShip.maxCrew;
             }
             // A bought ship always starts at full health of the new hull, whatever damage the old
-            // one had.
+            // one had, so its health bar is full and nothing is left to repair.
             PlayerShip.Health = MainDatabase.PlayerShip.maxHealth;              //обновление здоровья
+            GameInterface.HealthBar.SetToMax();
+            repairCostSum = 0;
 
             // Re-running ShowTradeMode greys out Buy, because the player now owns this type and
             // the balance may no longer cover it.

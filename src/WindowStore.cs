@@ -159,8 +159,8 @@ namespace OpenSea
         /// stock goes down by one, the hold's count goes up by one, and the balance drops by that
         /// store's price. The whole method, including the balance and label refresh, runs only
         /// while currentCargo is below maxCargo, so with a full hold a click changes nothing and
-        /// redraws nothing. This method reads currentCargo but never changes it. The balance is not
-        /// compared with the price before it is reduced.
+        /// redraws nothing. This method reads currentCargo but never changes it. A balance below the
+        /// price buys nothing.
         /// </summary>
         public static void Buy()
         {
@@ -180,10 +180,11 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                // An empty store blocks the purchase, so store stock never goes
-                                // below zero through this path. The hold still counts as having
-                                // room, so the refresh below runs anyway.
-                                if (MainDatabase.Stores.SantoDomingoStore.coconutQuantity > 0)
+                                // An empty store or a balance below the price blocks the
+                                // purchase, so store stock and the balance never go below zero
+                                // through this path. The hold still counts as having room, so the
+                                // refresh below runs anyway.
+                                if (MainDatabase.Stores.SantoDomingoStore.coconutQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.coconutPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.coconutQuantity--;
                                     MainDatabase.CargoGoods.coconutQuantity++;
@@ -191,7 +192,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.coconutQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.coconutQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.coconutPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.coconutQuantity--;
                                     MainDatabase.CargoGoods.coconutQuantity++;
@@ -204,7 +205,7 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                if (MainDatabase.Stores.SantoDomingoStore.beefQuantity > 0)
+                                if (MainDatabase.Stores.SantoDomingoStore.beefQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.beefPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.beefQuantity--;
                                     MainDatabase.CargoGoods.beefQuantity++;
@@ -212,7 +213,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.beefQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.beefQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.beefPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.beefQuantity--;
                                     MainDatabase.CargoGoods.beefQuantity++;
@@ -225,7 +226,7 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                if (MainDatabase.Stores.SantoDomingoStore.bricksQuantity > 0)
+                                if (MainDatabase.Stores.SantoDomingoStore.bricksQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.bricksPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.bricksQuantity--;
                                     MainDatabase.CargoGoods.bricksQuantity++;
@@ -233,7 +234,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.bricksQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.bricksQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.bricksPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.bricksQuantity--;
                                     MainDatabase.CargoGoods.bricksQuantity++;
@@ -246,7 +247,7 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                if (MainDatabase.Stores.SantoDomingoStore.cannonballsQuantity > 0)
+                                if (MainDatabase.Stores.SantoDomingoStore.cannonballsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.cannonballsPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.cannonballsQuantity--;
                                     MainDatabase.CargoGoods.cannonballsQuantity++;
@@ -254,7 +255,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.cannonballsQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.cannonballsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.cannonballsPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.cannonballsQuantity--;
                                     MainDatabase.CargoGoods.cannonballsQuantity++;
@@ -267,7 +268,7 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                if (MainDatabase.Stores.SantoDomingoStore.fruitsQuantity > 0)
+                                if (MainDatabase.Stores.SantoDomingoStore.fruitsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.fruitsPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.fruitsQuantity--;
                                     MainDatabase.CargoGoods.fruitsQuantity++;
@@ -275,7 +276,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.fruitsQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.fruitsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.fruitsPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.fruitsQuantity--;
                                     MainDatabase.CargoGoods.fruitsQuantity++;
@@ -288,7 +289,7 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                if (MainDatabase.Stores.SantoDomingoStore.rumQuantity > 0)
+                                if (MainDatabase.Stores.SantoDomingoStore.rumQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.rumPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.rumQuantity--;
                                     MainDatabase.CargoGoods.rumQuantity++;
@@ -296,7 +297,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.rumQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.rumQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.rumPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.rumQuantity--;
                                     MainDatabase.CargoGoods.rumQuantity++;
@@ -309,7 +310,7 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                if (MainDatabase.Stores.SantoDomingoStore.tobaccoQuantity > 0)
+                                if (MainDatabase.Stores.SantoDomingoStore.tobaccoQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.tobaccoPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.tobaccoQuantity--;
                                     MainDatabase.CargoGoods.tobaccoQuantity++;
@@ -317,7 +318,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.tobaccoQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.tobaccoQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.tobaccoPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.tobaccoQuantity--;
                                     MainDatabase.CargoGoods.tobaccoQuantity++;
@@ -330,7 +331,7 @@ namespace OpenSea
                         switch (MainDatabase.currentColony)
                         {
                             case 0:
-                                if (MainDatabase.Stores.SantoDomingoStore.weaponsQuantity > 0)
+                                if (MainDatabase.Stores.SantoDomingoStore.weaponsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.weaponsPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.weaponsQuantity--;
                                     MainDatabase.CargoGoods.weaponsQuantity++;
@@ -338,7 +339,7 @@ namespace OpenSea
                                 }
                                 break;
                             case 1:
-                                if (MainDatabase.Stores.PortRoyalStore.weaponsQuantity > 0)
+                                if (MainDatabase.Stores.PortRoyalStore.weaponsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.weaponsPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.weaponsQuantity--;
                                     MainDatabase.CargoGoods.weaponsQuantity++;

@@ -79,6 +79,14 @@ namespace OpenSea.Tests
             {
                 var cameraPass = (Delegate)GameRunner.Field(typeof(Engine), "drawCamera2D");
                 Assert.Contains(cameraPass.GetInvocationList(), handler => handler.Target == PlayerShip.ShipSprite);
+
+                // The wake keeps only the marks that have not faded yet, however long the ship sails.
+                for (int i = 0; i < 300; i++)
+                {
+                    EnemyShip.ShipSprite.Position = PlayerShip.Position + new Vector2(600, 600);
+                    GameRunner.Frames(1);
+                }
+                Assert.True(((System.Collections.IList)GameRunner.Field(typeof(PlayerShip), "trackList")).Count < 200);
             }
             finally
             {

@@ -80,9 +80,24 @@ namespace OpenSea.Tests
             Assert.Equal(50, MainDatabase.Taverns.willingToServeSantoDomingo);
             WindowChurch.Hide();
 
-            // The next arrival makes prayer available again at the cost of one respect.
-            GameRunner.EnterSantoDomingo();
+            // The next arrival makes prayer available again at the cost of one respect, and the
+            // willingness it draws follows that respect, so the next prayer raises it one step.
+            System.Random random = MainDatabase.random;
+            MainDatabase.random = new WorldMapTests.LowestRandom();
+            try
+            {
+                GameRunner.EnterSantoDomingo();
+            }
+            finally
+            {
+                MainDatabase.random = random;
+            }
             Assert.Equal(4, MainDatabase.playerRespect);
+            Assert.Equal(4, MainDatabase.Taverns.willingToServeSantoDomingo);
+            WindowChurch.Show();
+            WindowChurch.Pray();
+            Assert.Equal(5, MainDatabase.Taverns.willingToServeSantoDomingo);
+            WindowChurch.Hide();
         }
 
         [Fact]
@@ -151,6 +166,14 @@ namespace OpenSea.Tests
             Assert.Equal(5, MainDatabase.Stores.PortRoyalStore.rumQuantity);
             Assert.Equal(1000, MainDatabase.currentBalance);
 
+            MainDatabase.PlayerShip.ChangePlayerShipToFleut();
+            MainDatabase.Stores.PortRoyalStore.rumPrice = 10;
+            MainDatabase.currentBalance = 9;
+            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            WindowStore.Buy();
+            Assert.Equal(0, MainDatabase.CargoGoods.rumQuantity);
+            Assert.Equal(9, MainDatabase.currentBalance);
+
             WindowStore.Hide();
             MainDatabase.PlayerShip.ChangePlayerShipToFleut();
         }
@@ -162,6 +185,8 @@ namespace OpenSea.Tests
             MainDatabase.PlayerShip.ChangePlayerShipToFleut();
             MainDatabase.PlayerShip.currentCrew = 45;
             MainDatabase.currentBalance = 1000;
+            PlayerShip.Health = MainDatabase.PlayerShip.maxHealth - 10;
+            GameInterface.HealthBar.Decrease(20);
             WindowShipyard.Show();
 
             WindowShipyard.GalleonTradeMode();
@@ -170,7 +195,11 @@ namespace OpenSea.Tests
             Assert.Equal(900, MainDatabase.currentBalance);
             Assert.Equal(20, MainDatabase.PlayerShip.currentCrew);
 
+            // The new hull has no damage to repair, and its health bar is full.
             WindowShipyard.BackToShipyard();
+            Assert.Equal("Repair cost: 0", ((StringSprite)GameRunner.Field(typeof(WindowShipyard), "repairCost")).Text);
+            var barMiddle = (Sprite)typeof(ProgressBar).GetField("middle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameInterface.HealthBar);
+            Assert.Equal(200, barMiddle.WidthLimit);
             WindowShipyard.Hide();
             MainDatabase.PlayerShip.ChangePlayerShipToFleut();
         }

@@ -11,7 +11,7 @@ namespace OpenSea.Tests
     [Collection("Game")]
     public class WorldMapTests
     {
-        class LowestRandom : Random
+        internal class LowestRandom : Random
         {
             public override int Next(int minValue, int maxValue)
             {
@@ -81,12 +81,15 @@ namespace OpenSea.Tests
             try
             {
                 SetSailFromSantoDomingo();
-                int day = MainDatabase.currentDay;
-                int month = MainDatabase.currentMonth;
+                int year = MainDatabase.currentYear;
+                MainDatabase.currentDay = 31;
+                MainDatabase.currentMonth = 12;
 
                 SailUntilArrival(portRoyal);
 
-                Assert.True(MainDatabase.currentDay != day || MainDatabase.currentMonth != month);
+                // The days past the last of December begin the next year.
+                Assert.Equal(1, MainDatabase.currentMonth);
+                Assert.Equal(year + 1, MainDatabase.currentYear);
                 Assert.Equal("Sprites/interface/buttons/navbar/close", GameInterface.CloseMapButton.IdleLoc);
 
                 ClickCloseMap();
@@ -139,6 +142,9 @@ namespace OpenSea.Tests
             {
                 SailUntilMeeting();
                 MainDatabase.random = new HighestRandom();
+                var part1 = (StringSprite)GameRunner.Field(typeof(WindowMeeting), "part1");
+                var country = (StringSprite)GameRunner.Field(typeof(WindowMeeting), "country");
+                Assert.Equal(part1.X + (int)part1.Font.MeasureString(part1.Text).X + 5, country.X);
 
                 int day = MainDatabase.currentDay;
                 GameRunner.Frames(120);
@@ -150,12 +156,27 @@ namespace OpenSea.Tests
                 WorldMapScene.ContinueSailingRoute();
                 WindowMeeting.Hide();
 
+                // A later meeting with a nation at peace greets the player again.
+                MainDatabase.Relations.France = "Peace";
+                MainDatabase.random = new LowestRandom();
+                for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
+                {
+                    GameRunner.Frames(1);
+                }
+                Assert.Equal("Captain, I see a", part1.Text);
+                Assert.Equal(part1.X + (int)part1.Font.MeasureString(part1.Text).X + 5, country.X);
+                MainDatabase.random = new HighestRandom();
+                WorldMapScene.ChangeContentToDefalut();
+                WorldMapScene.ContinueSailingRoute();
+                WindowMeeting.Hide();
+
                 SailUntilArrival(portRoyal);
                 Assert.NotEqual(day, MainDatabase.currentDay);
             }
             finally
             {
                 MainDatabase.random = random;
+                MainDatabase.Relations.France = "War";
             }
         }
 
