@@ -18,6 +18,15 @@ namespace OpenSea.Tests
             GameRunner.Click((Button)GameRunner.Field(window, buttonName));
         }
 
+        /// <summary>
+        /// The width of the health bar's middle piece, 200 when it is full.
+        /// </summary>
+        static int HealthBarWidth()
+        {
+            var middle = (Sprite)typeof(ProgressBar).GetField("middle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameInterface.HealthBar);
+            return middle.WidthLimit;
+        }
+
         [Fact]
         public void BankDepositThenWithdrawal()
         {
@@ -198,8 +207,7 @@ namespace OpenSea.Tests
             // The new hull has no damage to repair, and its health bar is full.
             WindowShipyard.BackToShipyard();
             Assert.Equal("Repair cost: 0", ((StringSprite)GameRunner.Field(typeof(WindowShipyard), "repairCost")).Text);
-            var barMiddle = (Sprite)typeof(ProgressBar).GetField("middle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameInterface.HealthBar);
-            Assert.Equal(200, barMiddle.WidthLimit);
+            Assert.Equal(200, HealthBarWidth());
             WindowShipyard.Hide();
             MainDatabase.PlayerShip.ChangePlayerShipToFleut();
         }
@@ -218,8 +226,7 @@ namespace OpenSea.Tests
             Assert.Equal(940, MainDatabase.currentBalance);
             Assert.Equal("Ship's health: 50 / 50", ((StringSprite)GameRunner.Field(typeof(WindowShipyard), "shipHealth")).Text);
             Assert.Equal("Repair cost: 0", ((StringSprite)GameRunner.Field(typeof(WindowShipyard), "repairCost")).Text);
-            var barMiddle = (Sprite)typeof(ProgressBar).GetField("middle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameInterface.HealthBar);
-            Assert.Equal(200, barMiddle.WidthLimit);
+            Assert.Equal(200, HealthBarWidth());
             WindowShipyard.Hide();
         }
 

@@ -57,11 +57,26 @@ namespace OpenSea.Tests
         static void SailUntilMeeting()
         {
             SetSailFromSantoDomingo();
+            SailUntilNextDay();
+        }
+
+        static void SailUntilNextDay()
+        {
             int day = MainDatabase.currentDay;
             for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
             {
                 GameRunner.Frames(1);
             }
+        }
+
+        /// <summary>
+        /// The meeting's keep-sailing button (code 23).
+        /// </summary>
+        static void KeepSailing()
+        {
+            WorldMapScene.ChangeContentToDefalut();
+            WorldMapScene.ContinueSailingRoute();
+            WindowMeeting.Hide();
         }
 
         static void SailUntilArrival(byte colony)
@@ -151,24 +166,16 @@ namespace OpenSea.Tests
                 Assert.Equal(day, MainDatabase.currentDay);
                 Assert.NotEqual(portRoyal, MainDatabase.currentColony);
 
-                // Code 23: keep sailing.
-                WorldMapScene.ChangeContentToDefalut();
-                WorldMapScene.ContinueSailingRoute();
-                WindowMeeting.Hide();
+                KeepSailing();
 
                 // A later meeting with a nation at peace greets the player again.
                 MainDatabase.Relations.France = "Peace";
                 MainDatabase.random = new LowestRandom();
-                for (int i = 0; i < 500 && MainDatabase.currentDay == day; i++)
-                {
-                    GameRunner.Frames(1);
-                }
+                SailUntilNextDay();
                 Assert.Equal("Captain, I see a", part1.Text);
                 Assert.Equal(part1.X + (int)part1.Font.MeasureString(part1.Text).X + 5, country.X);
                 MainDatabase.random = new HighestRandom();
-                WorldMapScene.ChangeContentToDefalut();
-                WorldMapScene.ContinueSailingRoute();
-                WindowMeeting.Hide();
+                KeepSailing();
 
                 SailUntilArrival(portRoyal);
                 Assert.NotEqual(day, MainDatabase.currentDay);
