@@ -79,10 +79,11 @@ namespace OpenSea
                MainDatabase.Cannonballs.ToRemove.Add(this);
                // Damage comes from the player's cannons no matter who fired the ball.
                EnemyShip.Health -= MainDatabase.PlayerShip.cannonsPower; //вычитаем у врага здоровье, равное мощности наших пушек
-               float tempFloat = (float)EnemyShip.Health / (float)MainDatabase.EnemyShip.maxHealth;
-               // Max speed is scaled by the remaining health fraction on every hit, so the
-               // reductions stack. For example, 100 maxHealth at 80 and then 60 health gives speed
-               // × 0.8 × 0.6. At zero or negative health, speed becomes 0 or negative.
+               // Max speed is scaled by the health this hit leaves over the health before it, so
+               // over several hits it keeps the remaining health fraction. For example, 100
+               // maxHealth at 80 and then 60 health gives speed × 0.8 × 0.75 = × 0.6. A hit that
+               // sinks the ship, or lands on a sunk one, sets it to 0.
+               float tempFloat = (float)Math.Max(0, EnemyShip.Health) / (float)Math.Max(1, EnemyShip.Health + MainDatabase.PlayerShip.cannonsPower);
                MainDatabase.EnemyShip.maxSpeed *= tempFloat;  //тупое вычитание из максимальной скорости
             }
         }
@@ -103,7 +104,8 @@ namespace OpenSea
                 float temp = (float)MainDatabase.EnemyShip.cannonsPower / (float)MainDatabase.PlayerShip.maxHealth * 100.0f;
                 GameInterface.HealthBar.Decrease((int)temp);    //уменьшаем отображение полоски ХП на этот показатель в процентах
                 PlayerShip.Health -= MainDatabase.EnemyShip.cannonsPower; //вычитаем у нас здоровье, равное мощности пушек врага
-                float tempFloat = (float)PlayerShip.Health / (float)MainDatabase.PlayerShip.maxHealth;
+                // Scaled as for the enemy ship above: health after this hit over health before it.
+                float tempFloat = (float)Math.Max(0, PlayerShip.Health) / (float)Math.Max(1, PlayerShip.Health + MainDatabase.EnemyShip.cannonsPower);
                 MainDatabase.PlayerShip.maxSpeed *= tempFloat;  //тупое вычитание из максимальной скорости
             }
         }

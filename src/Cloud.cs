@@ -32,9 +32,10 @@ namespace OpenSea
             cloudSprite.Position += new Vector2(0.3f * (float)System.Math.Sin(cloudSprite.Rotation), -0.3f * (float)System.Math.Cos(cloudSprite.Rotation));
             cloudShadowSprite.Position += new Vector2(0.3f * (float)System.Math.Sin(cloudShadowSprite.Rotation), -0.3f * (float)System.Math.Cos(cloudShadowSprite.Rotation));
 
-            // Once past 1000 on either axis, the cloud and its shadow jump back to the spawn
-            // point. Drift toward negative coordinates never wraps.
-            if (cloudSprite.X >= 1000 || cloudSprite.Y >= 1000)
+            // Once past 1000 on either axis, or more than its width left of 0 or its height above
+            // 0, the cloud and its shadow jump back to the spawn point.
+            if (cloudSprite.X >= 1000 || cloudSprite.Y >= 1000 ||
+                cloudSprite.X < -cloudSprite.SpriteTexture.Width || cloudSprite.Y < -cloudSprite.SpriteTexture.Height)
             {
                 cloudSprite.X = (int)originalPos.X;
                 cloudSprite.Y = (int)originalPos.Y;

@@ -352,7 +352,7 @@ namespace OpenSea
             {
                 // The bounds test uses the unscaled texture size and the top-left position, so it
                 // matches sprites drawn with drawType 0 and scale 1.
-                if (Mouse.GetState().X <= X + image.Width && Mouse.GetState().X >= X && Mouse.GetState().Y >= Y &&
+                if (Mouse.GetState().X < X + image.Width && Mouse.GetState().X >= X && Mouse.GetState().Y >= Y &&
                     Mouse.GetState().Y <= Y + image.Height)
                 {
                     if (HitAlpha(X, Y, image, Mouse.GetState().X, Mouse.GetState().Y))
