@@ -190,7 +190,7 @@ namespace OpenSea
                             break;
 
                         case 23:
-                            WorldMapScene.ChangeContentToDefalut();
+                            WorldMapScene.ChangeContentToDefault();
                             WorldMapScene.ContinueSailingRoute();
                             WindowMeeting.Hide();
                             break;
@@ -321,11 +321,11 @@ namespace OpenSea
                         case 34:
                             // Cargo is recalculated before buying or selling so the trade works on
                             // the current hold contents.
-                            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+                            MainDatabase.PlayerShip.CalculateCurrentCargo();
                             WindowStore.Buy();
                             break;
                         case 35:
-                            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+                            MainDatabase.PlayerShip.CalculateCurrentCargo();
                             WindowStore.Sell();
                             break;
                         case 36:
@@ -411,7 +411,7 @@ namespace OpenSea
                             MainDatabase.Logbook.noteBase.Add(new LogbookSubject("Sink a french ship", "Lorem ipsum dolor sit amet, consectetur\r\nconsectetur adipiscing elit. In dui mi,\r\nconvallis eget euismod a, vestibulum\r\nnec nulla. \r\n\r\nCras sodales, augue nec commodo."));//creating a new logbook entry
                             GameInterface.AlertNewEntry();//indication of a new logbook entry
                             WindowGovernor.Acquired();
-                            MainDatabase.Quests.destoryFrenchShip = true;
+                            MainDatabase.Quests.destroyFrenchShip = true;
                             break;
 
                         //getting spanish letter of marque

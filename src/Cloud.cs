@@ -19,10 +19,10 @@ namespace OpenSea
 
             cloudSprite = new Sprite(x, y, @"Textures/cloud" + codeNum, 0.04f);
             // Clouds head along antiWindDirection + Pi, so they drift downwind.
-            cloudSprite.Rotation = MainDatabase.Nautre.antiWindDirection + (float)System.Math.PI;
+            cloudSprite.Rotation = MainDatabase.Nature.antiWindDirection + (float)System.Math.PI;
 
             cloudShadowSprite = new Sprite(x + 25, y + 25, @"Textures/cloud" + codeNum + "Shadow", 0.05f);
-            cloudShadowSprite.Rotation = MainDatabase.Nautre.antiWindDirection + (float)System.Math.PI;
+            cloudShadowSprite.Rotation = MainDatabase.Nature.antiWindDirection + (float)System.Math.PI;
         }
 
         private void UpdateCloud()

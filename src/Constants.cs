@@ -19,7 +19,7 @@ namespace OpenSea.Constants
         public static int gameHeight;
 
         public static GameTime gameTime = new GameTime();
-        public static float gameTimeMilleseconds;
+        public static float gameTimeMilliseconds;
     }
 
     static class InterfaceConsts

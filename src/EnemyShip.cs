@@ -150,7 +150,7 @@ namespace OpenSea
                     // change shows on the next update.
                     velocityRunningAway.X = speed * (float)Math.Sin(sprite.Rotation);
                     velocityRunningAway.Y = -speed * (float)Math.Cos(sprite.Rotation);
-                    sprite.Rotation = MainDatabase.Nautre.antiWindDirection - MathHelper.Pi;
+                    sprite.Rotation = MainDatabase.Nature.antiWindDirection - MathHelper.Pi;
                     sprite.Position += velocityRunningAway;
                     break;
 
@@ -158,13 +158,13 @@ namespace OpenSea
 
             // Speed is multiplied, not set, each update, so it compounds; the clamps below hold it
             // between 1.5 and maxSpeed.
-            float windAngle = Math.Abs(sprite.Rotation - MainDatabase.Nautre.antiWindDirection) + MathHelper.Pi;
+            float windAngle = Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection) + MathHelper.Pi;
 
             if (windAngle <= MathHelper.Pi)
             { speed *= (windAngle) * MainDatabase.EnemyShip.accelerationRate; }
             else
             {
-                windAngle = 2f * MathHelper.Pi - Math.Abs(sprite.Rotation - MainDatabase.Nautre.antiWindDirection) + MathHelper.Pi;
+                windAngle = 2f * MathHelper.Pi - Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection) + MathHelper.Pi;
                 speed *= (windAngle) * MainDatabase.EnemyShip.accelerationRate;
             }
             // A floor of 1.5 keeps the ship from stalling or settling at zero after repeated

@@ -32,7 +32,7 @@ namespace OpenSea
 
         #region Draw2D
 
-        #region DrawCameraChainning
+        #region DrawCameraChaining
 
         public delegate void DelegateDrawCamera2D(SpriteBatch cameraSpriteBatch2D);
         public delegate void DelegateDrawCameraAdditiveBlending2D(SpriteBatch cameraSpriteBatch2D);
@@ -98,7 +98,7 @@ namespace OpenSea
 
         #endregion
 
-        #region DrawImmediateChainning
+        #region DrawImmediateChaining
 
         public delegate void DelegateDrawImmediate2D(SpriteBatch spriteBatch);
 
@@ -372,7 +372,7 @@ namespace OpenSea
             // subscribers can scale movement to frame time.
             OpenSea.Constants.ContentConsts.gameTime = gameTime;
 
-            Constants.ContentConsts.gameTimeMilleseconds =
+            Constants.ContentConsts.gameTimeMilliseconds =
                 (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
             // Throws NullReferenceException when no subscriber has been added.

@@ -13,7 +13,7 @@ namespace OpenSea
         static Sprite gameOver;
         static Sprite stat;
 
-        public static Sprite locationNameBagde;
+        public static Sprite locationNameBadge;
 
         static Button cargoButton;
         static Button relationsButton;
@@ -70,9 +70,9 @@ namespace OpenSea
 
             // Uses a fixed location art; a different town name would have to be swapped in by
             // changing the sprite.
-            locationNameBagde = new Sprite(620, 600,
+            locationNameBadge = new Sprite(620, 600,
                 "Sprites/interface/names/Santo_Domingo", 0.09f);
-            locationNameBagde.Hide();
+            locationNameBadge.Hide();
 
             logbookButton = new Button("Sprites/interface/buttons/navbar/menu_logbook",
                 "Sprites/interface/buttons/navbarActive/menu_logbook", 635, 51,
@@ -159,7 +159,7 @@ namespace OpenSea
         public static void Hide()
         {
             navbar.Hide();
-            locationNameBagde.Hide();
+            locationNameBadge.Hide();
             cargoButton.Hide();
             relationsButton.Hide();
             logbookButton.Hide();
@@ -176,7 +176,7 @@ namespace OpenSea
 
             // The location badge is shown only when placement is 0.
             if (MainDatabase.InterfaceStatus.placement == 0)
-                    locationNameBagde.Show();
+                    locationNameBadge.Show();
             cargoButton.Show();
             relationsButton.Show();
             logbookButton.Show();
@@ -210,7 +210,7 @@ namespace OpenSea
 
             closeMapButton.Show();
 
-            locationNameBagde.Hide();
+            locationNameBadge.Hide();
 
             navbar.X = 100;
             DateStatus.IndentX = 100;

@@ -9,7 +9,7 @@ namespace OpenSea
     /// </summary>
     struct MainDatabase
     {
-        public struct Nautre
+        public struct Nature
         {
             /// <summary>
             /// Angle in radians that the player's speed is measured against in PlayerShip.Move.
@@ -44,8 +44,8 @@ namespace OpenSea
         {
             public static bool spanishLetterOfMarque = false;
             public static bool englishLetterOfMarque = false;
-            public static bool destoryFrenchShip = false;
-            public static bool destoryedFrenchShip = false;
+            public static bool destroyFrenchShip = false;
+            public static bool destroyedFrenchShip = false;
         }
 
         public struct News
@@ -226,7 +226,7 @@ namespace OpenSea
             public static int maxCargo;
             /// <summary>
             /// This is computed once at type load from the starting cargo. After the cargo changes,
-            /// call ClaculateCurrentCargo to refresh it.
+            /// call CalculateCurrentCargo to refresh it.
             /// </summary>
             public static int currentCargo = MainDatabase.CargoGoods.beefQuantity + MainDatabase.CargoGoods.tobaccoQuantity + MainDatabase.CargoGoods.rumQuantity + MainDatabase.CargoGoods.coconutQuantity + MainDatabase.CargoGoods.fruitsQuantity + MainDatabase.CargoGoods.bricksQuantity + MainDatabase.CargoGoods.weaponsQuantity + MainDatabase.CargoGoods.cannonballsQuantity;
 
@@ -239,7 +239,7 @@ namespace OpenSea
 
             public static string shipType;
 
-            public static void ClaculateCurrentCargo()
+            public static void CalculateCurrentCargo()
             {
                 currentCargo = MainDatabase.CargoGoods.beefQuantity + MainDatabase.CargoGoods.tobaccoQuantity + MainDatabase.CargoGoods.rumQuantity + MainDatabase.CargoGoods.coconutQuantity + MainDatabase.CargoGoods.fruitsQuantity + MainDatabase.CargoGoods.bricksQuantity + MainDatabase.CargoGoods.weaponsQuantity + MainDatabase.CargoGoods.cannonballsQuantity;
             }

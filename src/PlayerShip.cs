@@ -135,16 +135,16 @@ namespace OpenSea
             // Absolute angle between heading and antiWindDirection, folded into the range 0..Pi.
             // Speed is scaled by half that angle. For example, a difference of 2 rad multiplies
             // speed by 1.0, and 1 rad halves it.
-            if (Math.Abs(sprite.Rotation - MainDatabase.Nautre.antiWindDirection) <= MathHelper.Pi)
+            if (Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection) <= MathHelper.Pi)
             {
                 float dif;
-                dif = Math.Abs(sprite.Rotation - MainDatabase.Nautre.antiWindDirection);
+                dif = Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection);
 
                 speed *= dif * 0.5f;
             }
             else
             {
-                float dif = MathHelper.TwoPi - Math.Abs(sprite.Rotation - MainDatabase.Nautre.antiWindDirection);
+                float dif = MathHelper.TwoPi - Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection);
 
                 speed *= dif * 0.5f;
             }
@@ -242,7 +242,7 @@ namespace OpenSea
         /// </summary>
         private static void AddWaterTrack()
         {
-            timer += ContentConsts.gameTimeMilleseconds;
+            timer += ContentConsts.gameTimeMilliseconds;
             if (timer > interval && health > 0)
             {
                 trackList.RemoveAll(track => track.Passive);

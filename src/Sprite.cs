@@ -418,7 +418,7 @@ namespace OpenSea
 
         private void Animate()
         {
-            timer += ContentConsts.gameTimeMilleseconds;
+            timer += ContentConsts.gameTimeMilliseconds;
             if (timer > interval)
             {
                 // Frames 0 through maxNum are shown; the step after the last one loads nothing and

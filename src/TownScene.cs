@@ -26,7 +26,7 @@ namespace OpenSea
         static Sprite store;
         static Sprite tavern;
 
-        static Sprite shpashBox;
+        static Sprite splashBox;
 
         /// <summary>
         /// True while a service window is open or the town is hidden; it stops building hover and
@@ -96,9 +96,9 @@ namespace OpenSea
 
             waves = new Sprite(0.1f);
 
-            shpashBox = new Sprite(0.07f);
+            splashBox = new Sprite(0.07f);
             noAccess = false;
-            shpashBox.Hide();
+            splashBox.Hide();
 
             waveTimer = 0f;
             // Milliseconds between one-pixel wave steps.
@@ -120,7 +120,7 @@ namespace OpenSea
         /// </summary>
         private static void SantoDomingoWaves()
         {
-            waveTimer += Constants.ContentConsts.gameTimeMilleseconds;
+            waveTimer += Constants.ContentConsts.gameTimeMilliseconds;
             if (waveTimer > waveInterval)
             {
                 if (santoDomingoWaveHeight == 500)
@@ -226,7 +226,7 @@ namespace OpenSea
 
                 WorldMapScene.Hide();
 
-                GameInterface.locationNameBagde.Show();
+                GameInterface.locationNameBadge.Show();
 
                 bankSplashBoxX = 529;
                 bankSplashBoxY = 180;
@@ -249,7 +249,7 @@ namespace OpenSea
                 prisonSplashBoxX = 180;
                 prisonSplashBoxY = 150;
 
-                GameInterface.locationNameBagde.AssetName = "Sprites/interface/names/Santo_Domingo";
+                GameInterface.locationNameBadge.AssetName = "Sprites/interface/names/Santo_Domingo";
 
                 Show();
 
@@ -335,7 +335,7 @@ namespace OpenSea
 
                 WorldMapScene.Hide();
 
-                GameInterface.locationNameBagde.Show();
+                GameInterface.locationNameBadge.Show();
 
                 bankSplashBoxX = 700;
                 bankSplashBoxY = 325;
@@ -358,7 +358,7 @@ namespace OpenSea
                 prisonSplashBoxX = 50;
                 prisonSplashBoxY = 278;
 
-                GameInterface.locationNameBagde.AssetName = "Sprites/interface/names/portRoyalBadge";
+                GameInterface.locationNameBadge.AssetName = "Sprites/interface/names/portRoyalBadge";
 
                 Show();
 
@@ -385,14 +385,14 @@ namespace OpenSea
             {
                 if (bank.MouseOver() == true)
                 {
-                    shpashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/bank";
-                    shpashBox.X = bankSplashBoxX;
-                    shpashBox.Y = bankSplashBoxY;
+                    splashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/bank";
+                    splashBox.X = bankSplashBoxX;
+                    splashBox.Y = bankSplashBoxY;
 
                     // Repeats the freeze check already made by the enclosing condition.
-                    if (shpashBox.Visible == false && freezeSubinterface == false)
+                    if (splashBox.Visible == false && freezeSubinterface == false)
                     {
-                        shpashBox.Show();
+                        splashBox.Show();
                     }
 
                     // The active flag keeps a held or repeated click from opening the same window
@@ -400,115 +400,115 @@ namespace OpenSea
                     if (bank.OnClick() == true && MainDatabase.InterfaceStatus.windowBankActive == false)
                     {
                         WindowBank.Show();
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
 
                 if (church.MouseOver() == true)
                 {
-                    shpashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/church";
-                    shpashBox.X = churchSplashBoxX;
-                    shpashBox.Y = churchSplashBoxY;
+                    splashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/church";
+                    splashBox.X = churchSplashBoxX;
+                    splashBox.Y = churchSplashBoxY;
 
-                    if (shpashBox.Visible == false && freezeSubinterface == false)
+                    if (splashBox.Visible == false && freezeSubinterface == false)
                     {
-                        shpashBox.Show();
+                        splashBox.Show();
                     }
 
                     if (church.OnClick() == true && MainDatabase.InterfaceStatus.windowChurchActive == false)
                     {
                         WindowChurch.Show();
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
 
                 if (cityHall.MouseOver() == true)
                 {
-                    shpashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/hall";
-                    shpashBox.X = cityHallSplashBoxX;
-                    shpashBox.Y = cityHallSplashBoxY;
+                    splashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/hall";
+                    splashBox.X = cityHallSplashBoxX;
+                    splashBox.Y = cityHallSplashBoxY;
 
-                    if (shpashBox.Visible == false && freezeSubinterface == false)
+                    if (splashBox.Visible == false && freezeSubinterface == false)
                     {
-                        shpashBox.Show();
+                        splashBox.Show();
                     }
 
                     if (cityHall.OnClick() == true && MainDatabase.InterfaceStatus.windowGovernorActive == false)
                     {
                         WindowGovernor.Show();
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
 
                 if (shipyard.MouseOver() == true)
                 {
-                    shpashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/shipyard";
-                    shpashBox.X = shipyardSplashBoxX;
-                    shpashBox.Y = shipyardSplashBoxY;
+                    splashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/shipyard";
+                    splashBox.X = shipyardSplashBoxX;
+                    splashBox.Y = shipyardSplashBoxY;
 
-                    if (shpashBox.Visible == false && freezeSubinterface == false)
+                    if (splashBox.Visible == false && freezeSubinterface == false)
                     {
-                        shpashBox.Show();
+                        splashBox.Show();
                     }
 
                     if (shipyard.OnClick() == true && MainDatabase.InterfaceStatus.windowShipyardActive == false)
                     {
                         WindowShipyard.Show();
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
 
                 if (store.MouseOver() == true)
                 {
-                    shpashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/store";
-                    shpashBox.X = storeSplashBoxX;
-                    shpashBox.Y = storeSplashBoxY;
+                    splashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/store";
+                    splashBox.X = storeSplashBoxX;
+                    splashBox.Y = storeSplashBoxY;
 
-                    if (shpashBox.Visible == false && freezeSubinterface == false)
+                    if (splashBox.Visible == false && freezeSubinterface == false)
                     {
-                        shpashBox.Show();
+                        splashBox.Show();
                     }
 
                     if (store.OnClick() == true && MainDatabase.InterfaceStatus.windowStoreActive == false)
                     {
                         WindowStore.Show();
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
 
                 if (tavern.MouseOver() == true)
                 {
-                    shpashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/tavern";
-                    shpashBox.X = tavernSplashBoxX;
-                    shpashBox.Y = tavernSplashBoxY;
+                    splashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/tavern";
+                    splashBox.X = tavernSplashBoxX;
+                    splashBox.Y = tavernSplashBoxY;
 
-                    if (shpashBox.Visible == false && freezeSubinterface == false)
+                    if (splashBox.Visible == false && freezeSubinterface == false)
                     {
-                        shpashBox.Show();
+                        splashBox.Show();
                     }
 
                     if (tavern.OnClick() == true && MainDatabase.InterfaceStatus.windowTavernActive == false)
                     {
                         WindowTavern.Show();
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
 
                 if (prison.MouseOver() == true)
                 {
-                    shpashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/prison";
-                    shpashBox.X = prisonSplashBoxX;
-                    shpashBox.Y = prisonSplashBoxY;
+                    splashBox.AssetName = "Sprites/scenes/colonyObjects/subinterface/prison";
+                    splashBox.X = prisonSplashBoxX;
+                    splashBox.Y = prisonSplashBoxY;
 
-                    if (shpashBox.Visible == false && freezeSubinterface == false)
+                    if (splashBox.Visible == false && freezeSubinterface == false)
                     {
-                        shpashBox.Show();
+                        splashBox.Show();
                     }
 
                     if (prison.OnClick() == true && MainDatabase.InterfaceStatus.windowPrisonActive == false)
                     {
                         WindowPrison.Show();
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
 
@@ -523,9 +523,9 @@ namespace OpenSea
                     store.MouseOver() == false && shipyard.MouseOver() == false && bank.MouseOver() == false &&
                     cityHall.MouseOver() == false)
                 {
-                    if (shpashBox.Visible == true)
+                    if (splashBox.Visible == true)
                     {
-                        shpashBox.Hide();
+                        splashBox.Hide();
                     }
                 }
             }

@@ -88,14 +88,14 @@ namespace OpenSea
             // taken after GenerateBooty.
             int sum = rumQuantityInt + tobaccoQuantityInt + beefQuantityInt + coconutQuantityInt + bricksQuantityInt + fruitsQuantityInt + boardingWeaponsQuantityInt + cannonWeaponsQuantityInt;
 
-            if (MainDatabase.Quests.destoryFrenchShip == true)
+            if (MainDatabase.Quests.destroyFrenchShip == true)
             {
                 // When the French-ship quest is active, a boarding logs only quest completion for
                 // a French ship; any other nationality adds no entry at all.
                 switch (nationality)
                 { 
                     case "French":
-                        MainDatabase.Quests.destoryedFrenchShip = true;
+                        MainDatabase.Quests.destroyedFrenchShip = true;
                         MainDatabase.Logbook.noteBase.Add(new LogbookSubject("Sink a ship", "Mission done!"));
                         GameInterface.AlertNewEntry();
                         break;
@@ -120,12 +120,12 @@ namespace OpenSea
             Camera2D.Deactivate();
             // The quest check here runs before the booty is drawn, and sinking a non-French ship
             // adds no logbook entry.
-            if (MainDatabase.Quests.destoryFrenchShip == true)
+            if (MainDatabase.Quests.destroyFrenchShip == true)
             {
                 switch (nationality)
                 {
                     case "French":
-                        MainDatabase.Quests.destoryedFrenchShip = true;
+                        MainDatabase.Quests.destroyedFrenchShip = true;
                         MainDatabase.Logbook.noteBase.Add(new LogbookSubject("Sink a ship", "Mission done!"));
                         GameInterface.AlertNewEntry();
                         break;

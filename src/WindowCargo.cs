@@ -215,7 +215,7 @@ namespace OpenSea
             RegisterEvents();
             // Cargo is recalculated before RefreshData reads CargoGoods, so the labels show
             // current amounts.
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
             RefreshData();
 
             MainDatabase.InterfaceStatus.windowCargoActive = true;

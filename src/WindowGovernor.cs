@@ -91,7 +91,7 @@ namespace OpenSea
             missionText.Show();
             letterText.Show();
 
-            if (MainDatabase.Quests.destoryFrenchShip == false)
+            if (MainDatabase.Quests.destroyFrenchShip == false)
             {
                 missionButton.Show();
             }

@@ -185,7 +185,7 @@ namespace OpenSea
             }
             part1.Text = MainDatabase.EnemyShip.shipType;
         //получение попутного ветра для врага
-            MainDatabase.Nautre.antiWindDirection = (float)CollectionOfMethods.RandomRationalNumber() * MathHelper.TwoPi;
+            MainDatabase.Nature.antiWindDirection = (float)CollectionOfMethods.RandomRationalNumber() * MathHelper.TwoPi;
         //выбор действия против более слабого корабля
             if (MainDatabase.PlayerShip.cannonsPower > MainDatabase.EnemyShip.cannonsPower)
             {

@@ -208,7 +208,7 @@ namespace OpenSea
         {
             RegisterEvents();
 
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
             RefreshData();
 
             MainDatabase.InterfaceStatus.windowShipActive = true;
@@ -269,12 +269,12 @@ namespace OpenSea
         }
 
         /// <summary>
-        /// Recalculates cargo itself, so callers can refresh without calling ClaculateCurrentCargo
+        /// Recalculates cargo itself, so callers can refresh without calling CalculateCurrentCargo
         /// first.
         /// </summary>
         public static void RefreshData()
         {
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
 
             crew.Text = (MainDatabase.PlayerShip.currentCrew).ToString() + " / " + (MainDatabase.PlayerShip.maxCrew).ToString();
             health.Text = (PlayerShip.Health).ToString() + " / " + (MainDatabase.PlayerShip.maxHealth).ToString();

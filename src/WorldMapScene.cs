@@ -232,7 +232,7 @@ namespace OpenSea
         /// <summary>
         /// Puts the map back the way it is while sailing, after a meeting.
         /// </summary>
-        public static void ChangeContentToDefalut()
+        public static void ChangeContentToDefault()
         {
             santoDomingoMark.Show();
             portRoyalMark.Show();
@@ -268,7 +268,7 @@ namespace OpenSea
         {
             mapBg.Show();
             shipMark.Show();
-            ChangeContentToDefalut();
+            ChangeContentToDefault();
 
             RegisterEvents();
         }

@@ -33,7 +33,7 @@ namespace OpenSea.Tests
             MainDatabase.EnemyShip.currentCrew = enemyCrew;
             MainDatabase.PlayerShip.currentCrew = 40;
             MainDatabase.PlayerShip.cannonsPower = 10;
-            MainDatabase.Quests.destoryFrenchShip = false;
+            MainDatabase.Quests.destroyFrenchShip = false;
             PlayerShip.Health = MainDatabase.PlayerShip.maxHealth;
             EnemyShip.ShipSprite.Position = new Vector2(700, 700);
 

@@ -28,7 +28,7 @@ namespace OpenSea.Tests
 
             Assert.False(MainDatabase.InterfaceStatus.mainMenuActive);
             Assert.Equal(0, MainDatabase.currentColony);
-            Assert.True(GameInterface.locationNameBagde.Visible);
+            Assert.True(GameInterface.locationNameBadge.Visible);
         }
 
         [Fact]
@@ -41,7 +41,7 @@ namespace OpenSea.Tests
             GameRunner.FinishFade();
 
             Assert.True(MainDatabase.InterfaceStatus.mainMenuActive);
-            Assert.False(GameInterface.locationNameBagde.Visible);
+            Assert.False(GameInterface.locationNameBadge.Visible);
             Assert.True(TownScene.FreezeSubinterface);
         }
 

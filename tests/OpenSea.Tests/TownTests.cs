@@ -136,13 +136,13 @@ namespace OpenSea.Tests
             WindowStore.Show();
             WindowStore.CoconutTradeMode();
 
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
             WindowStore.Buy();
             Assert.Equal(4, MainDatabase.Stores.SantoDomingoStore.coconutQuantity);
             Assert.Equal(1, MainDatabase.CargoGoods.coconutQuantity);
             Assert.Equal(990, MainDatabase.currentBalance);
 
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
             WindowStore.Sell();
             Assert.Equal(5, MainDatabase.Stores.SantoDomingoStore.coconutQuantity);
             Assert.Equal(0, MainDatabase.CargoGoods.coconutQuantity);
@@ -163,12 +163,12 @@ namespace OpenSea.Tests
             WindowStore.RumTradeMode();
 
             MainDatabase.Stores.PortRoyalStore.rumQuantity = 0;
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
             WindowStore.Buy();
             Assert.Equal(0, MainDatabase.CargoGoods.rumQuantity);
 
             MainDatabase.Stores.PortRoyalStore.rumQuantity = 5;
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
             MainDatabase.PlayerShip.maxCargo = MainDatabase.PlayerShip.currentCargo;
             WindowStore.Buy();
             Assert.Equal(0, MainDatabase.CargoGoods.rumQuantity);
@@ -178,7 +178,7 @@ namespace OpenSea.Tests
             MainDatabase.PlayerShip.ChangePlayerShipToFleut();
             MainDatabase.Stores.PortRoyalStore.rumPrice = 10;
             MainDatabase.currentBalance = 9;
-            MainDatabase.PlayerShip.ClaculateCurrentCargo();
+            MainDatabase.PlayerShip.CalculateCurrentCargo();
             WindowStore.Buy();
             Assert.Equal(0, MainDatabase.CargoGoods.rumQuantity);
             Assert.Equal(9, MainDatabase.currentBalance);
@@ -274,14 +274,14 @@ namespace OpenSea.Tests
         public void GovernorMissionAndLetterOfMarque()
         {
             GameRunner.EnterSantoDomingo();
-            MainDatabase.Quests.destoryFrenchShip = false;
+            MainDatabase.Quests.destroyFrenchShip = false;
             MainDatabase.Quests.spanishLetterOfMarque = false;
             MainDatabase.currentBalance = 5000;
             int entries = MainDatabase.Logbook.noteBase.Count;
             WindowGovernor.Show();
 
             Click(typeof(WindowGovernor), "missionButton");
-            Assert.True(MainDatabase.Quests.destoryFrenchShip);
+            Assert.True(MainDatabase.Quests.destroyFrenchShip);
             Assert.Equal(entries + 1, MainDatabase.Logbook.noteBase.Count);
             Assert.Equal("Sink a french ship", MainDatabase.Logbook.noteBase[entries].Title.Text);
 

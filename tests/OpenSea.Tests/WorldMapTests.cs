@@ -74,7 +74,7 @@ namespace OpenSea.Tests
         /// </summary>
         static void KeepSailing()
         {
-            WorldMapScene.ChangeContentToDefalut();
+            WorldMapScene.ChangeContentToDefault();
             WorldMapScene.ContinueSailingRoute();
             WindowMeeting.Hide();
         }
@@ -111,8 +111,8 @@ namespace OpenSea.Tests
                 GameRunner.FinishFade();
 
                 Assert.Equal(0, MainDatabase.InterfaceStatus.placement);
-                Assert.Equal("Sprites/interface/names/portRoyalBadge", GameInterface.locationNameBagde.AssetName);
-                Assert.True(GameInterface.locationNameBagde.Visible);
+                Assert.Equal("Sprites/interface/names/portRoyalBadge", GameInterface.locationNameBadge.AssetName);
+                Assert.True(GameInterface.locationNameBadge.Visible);
             }
             finally
             {
@@ -138,7 +138,7 @@ namespace OpenSea.Tests
                 GameRunner.Frames(120);
 
                 Assert.Equal(1, MainDatabase.InterfaceStatus.placement);
-                Assert.False(GameInterface.locationNameBagde.Visible);
+                Assert.False(GameInterface.locationNameBadge.Visible);
 
                 SailUntilArrival(portRoyal);
             }
