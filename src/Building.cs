@@ -64,14 +64,14 @@ namespace OpenSea
             // Vertex buffers must be built before subscribing, or the first Draw3D call would find
             // them null.
             SetUpVertices();
-            Engine.Draw3D += Game1_DrawEvent; 
+            Engine.Draw3D += Draw; 
         }
 
         /// <summary>
         /// Draws the three parts one after another, each with a full Begin/End of the effect,
         /// because the texture parameter must be set before Begin for that group.
         /// </summary>
-        void Game1_DrawEvent()
+        void Draw()
         {
             effect.CurrentTechnique = effect.Techniques["Textured"];
             effect.Parameters["xWorld"].SetValue(Matrix.Identity);

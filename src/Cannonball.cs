@@ -68,12 +68,12 @@ namespace OpenSea
         {
             // Origin at the texture centre, then rotation, then world position. This order must
             // match how the sprites are drawn, or hits will be offset.
-            Matrix matrix1 = Matrix.CreateTranslation(-EnemyShip.ShipSprite.SpriteTexture.Width / 2, -EnemyShip.ShipSprite.SpriteTexture.Height / 2, 0) *
+            Matrix enemyMatrix = Matrix.CreateTranslation(-EnemyShip.ShipSprite.SpriteTexture.Width / 2, -EnemyShip.ShipSprite.SpriteTexture.Height / 2, 0) *
                 Matrix.CreateRotationZ(EnemyShip.ShipSprite.Rotation) * Matrix.CreateTranslation(EnemyShip.ShipSprite.X, EnemyShip.ShipSprite.Y, 0);
-            Matrix matrix2 = Matrix.CreateTranslation(-cannonballSprite.SpriteTexture.Width / 2, -cannonballSprite.SpriteTexture.Height / 2, 0) *
+            Matrix cannonballMatrix = Matrix.CreateTranslation(-cannonballSprite.SpriteTexture.Width / 2, -cannonballSprite.SpriteTexture.Height / 2, 0) *
                 Matrix.CreateRotationZ(cannonballSprite.Rotation) * Matrix.CreateTranslation(cannonballSprite.X, cannonballSprite.Y, 0);
 
-            if (CollectionOfMethods.TexturesCollide(enemyShipColorArray, matrix1, cannonballColorArray, matrix2) == true)
+            if (CollectionOfMethods.TexturesCollide(enemyShipColorArray, enemyMatrix, cannonballColorArray, cannonballMatrix) == true)
             {
                 new Explosion(cannonballSprite.X, cannonballSprite.Y);
                MainDatabase.Cannonballs.ToRemove.Add(this);
@@ -83,39 +83,39 @@ namespace OpenSea
                // over several hits it keeps the remaining health fraction. For example, 100
                // maxHealth at 80 and then 60 health gives speed × 0.8 × 0.75 = × 0.6. A hit that
                // sinks the ship, or lands on a sunk one, sets it to 0.
-               float tempFloat = (float)Math.Max(0, EnemyShip.Health) / (float)Math.Max(1, EnemyShip.Health + MainDatabase.PlayerShip.cannonsPower);
-               MainDatabase.EnemyShip.maxSpeed *= tempFloat;  //тупое вычитание из максимальной скорости
+               float speedFactor = (float)Math.Max(0, EnemyShip.Health) / (float)Math.Max(1, EnemyShip.Health + MainDatabase.PlayerShip.cannonsPower);
+               MainDatabase.EnemyShip.maxSpeed *= speedFactor;  //тупое вычитание из максимальной скорости
             }
         }
 
         private void CollisionCheckPlayer()
         {
-            Matrix matrix1 = Matrix.CreateTranslation(-PlayerShip.ShipSprite.SpriteTexture.Width / 2, -PlayerShip.ShipSprite.SpriteTexture.Height / 2, 0) *
+            Matrix playerMatrix = Matrix.CreateTranslation(-PlayerShip.ShipSprite.SpriteTexture.Width / 2, -PlayerShip.ShipSprite.SpriteTexture.Height / 2, 0) *
                 Matrix.CreateRotationZ(PlayerShip.ShipSprite.Rotation) * Matrix.CreateTranslation(PlayerShip.ShipSprite.X, PlayerShip.ShipSprite.Y, 0);
-            Matrix matrix2 = Matrix.CreateTranslation(-cannonballSprite.SpriteTexture.Width / 2, -cannonballSprite.SpriteTexture.Height / 2, 0) *
+            Matrix cannonballMatrix = Matrix.CreateTranslation(-cannonballSprite.SpriteTexture.Width / 2, -cannonballSprite.SpriteTexture.Height / 2, 0) *
                 Matrix.CreateRotationZ(cannonballSprite.Rotation) * Matrix.CreateTranslation(cannonballSprite.X, cannonballSprite.Y, 0);
 
-            if (CollectionOfMethods.TexturesCollide(playerShipColorArray, matrix1, cannonballColorArray, matrix2) == true)
+            if (CollectionOfMethods.TexturesCollide(playerShipColorArray, playerMatrix, cannonballColorArray, cannonballMatrix) == true)
             {
                 new Explosion(cannonballSprite.X, cannonballSprite.Y);
                 MainDatabase.Cannonballs.ToRemove.Add(this);                                     //remove this
                 // Health bar loss in percent, e.g. enemy power 10 against player max 50 gives 20.
                 // The cast truncates, so 10 against 30 gives 33.
-                float temp = (float)MainDatabase.EnemyShip.cannonsPower / (float)MainDatabase.PlayerShip.maxHealth * 100.0f;
-                GameInterface.HealthBar.Decrease((int)temp);    //уменьшаем отображение полоски ХП на этот показатель в процентах
+                float healthLossPercent = (float)MainDatabase.EnemyShip.cannonsPower / (float)MainDatabase.PlayerShip.maxHealth * 100.0f;
+                GameInterface.HealthBar.Decrease((int)healthLossPercent);    //уменьшаем отображение полоски ХП на этот показатель в процентах
                 PlayerShip.Health -= MainDatabase.EnemyShip.cannonsPower; //вычитаем у нас здоровье, равное мощности пушек врага
                 // Scaled as for the enemy ship above: health after this hit over health before it.
-                float tempFloat = (float)Math.Max(0, PlayerShip.Health) / (float)Math.Max(1, PlayerShip.Health + MainDatabase.EnemyShip.cannonsPower);
-                MainDatabase.PlayerShip.maxSpeed *= tempFloat;  //тупое вычитание из максимальной скорости
+                float speedFactor = (float)Math.Max(0, PlayerShip.Health) / (float)Math.Max(1, PlayerShip.Health + MainDatabase.EnemyShip.cannonsPower);
+                MainDatabase.PlayerShip.maxSpeed *= speedFactor;  //тупое вычитание из максимальной скорости
             }
         }
 
         private void RemovingActions()  //Удаление ядер
         {
-            Vector2 tempVector = cannonballSprite.Position - PlayerShip.Position;
+            Vector2 offsetFromPlayer = cannonballSprite.Position - PlayerShip.Position;
             // Balls are dropped once they are more than half a viewport from the player ship on
             // either axis.
-            if (Math.Abs(tempVector.X) > ContentConsts.viewport.Width / 2 || Math.Abs(tempVector.Y) > ContentConsts.viewport.Height / 2)
+            if (Math.Abs(offsetFromPlayer.X) > ContentConsts.viewport.Width / 2 || Math.Abs(offsetFromPlayer.Y) > ContentConsts.viewport.Height / 2)
             {
                 MainDatabase.Cannonballs.ToRemove.Add(this);
             }

@@ -144,19 +144,19 @@ namespace OpenSea
         #endregion
         #region DrawImmediateStaticTranslucent
 
-        public delegate void DelegateDrawImmediateStatic22D(SpriteBatch spriteBatch);
+        public delegate void DelegateDrawImmediateStaticTranslucent2D(SpriteBatch spriteBatch);
 
-        static DelegateDrawImmediateStatic22D drawImmediateStatic22D;
+        static DelegateDrawImmediateStaticTranslucent2D drawImmediateStaticTranslucent2D;
 
-        public static event DelegateDrawImmediateStatic22D DrawImmediateStatic22D
+        public static event DelegateDrawImmediateStaticTranslucent2D DrawImmediateStaticTranslucent2D
         {
             add
             {
-                drawImmediateStatic22D += value;
+                drawImmediateStaticTranslucent2D += value;
             }
             remove
             {
-                drawImmediateStatic22D -= value;
+                drawImmediateStaticTranslucent2D -= value;
             }
         }
         #endregion
@@ -336,13 +336,13 @@ namespace OpenSea
             drawCameraAdditiveBlending2D += 
                 new DelegateDrawCameraAdditiveBlending2D(Engine_DrawCameraAdditiveBlending2D);
             drawImmediateStatic2D += new DelegateDrawImmediateStatic2D(Engine_DrawImmediateStatic2D);
-            drawImmediateStatic22D += new DelegateDrawImmediateStatic22D(Engine_DrawImmediateStatic22D);
+            drawImmediateStaticTranslucent2D += new DelegateDrawImmediateStaticTranslucent2D(Engine_DrawImmediateStaticTranslucent2D);
         }
 
         /// <summary>
-        /// Empty placeholder handler that keeps drawImmediateStatic22D non-null.
+        /// Empty placeholder handler that keeps drawImmediateStaticTranslucent2D non-null.
         /// </summary>
-        void Engine_DrawImmediateStatic22D(SpriteBatch spriteBatch)
+        void Engine_DrawImmediateStaticTranslucent2D(SpriteBatch spriteBatch)
         {
         }
 
@@ -426,7 +426,7 @@ namespace OpenSea
 
 
                 spriteBatch2D.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-                    drawImmediateStatic22D(spriteBatch2D);
+                    drawImmediateStaticTranslucent2D(spriteBatch2D);
                 spriteBatch2D.End();
 
                 spriteBatch2D.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);

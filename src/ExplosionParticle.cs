@@ -14,7 +14,7 @@ namespace OpenSea
     {
         Sprite particleSprite;
         byte vanishingRate;
-        float newScale;
+        float targetScale;
         bool passive;
         bool stopGrowing;
 
@@ -42,7 +42,7 @@ namespace OpenSea
                 "Particles/explosion", 0.06f, (byte)Sprite.Type.alphaedWithRotation,
                 0.4f*(float)CollectionOfMethods.RandomRationalNumber(), MathHelper.TwoPi*(float)CollectionOfMethods.RandomRationalNumber());
             // Growth target is double the starting scale, for example 0.2 growing to 0.4.
-            newScale = particleSprite.Scale*2;
+            targetScale = particleSprite.Scale*2;
             // Alpha fades by 1–5 per update; the exact range depends on RandomNumber's bounds.
             vanishingRate = (byte)CollectionOfMethods.RandomNumber(1, 5);
         }
@@ -61,11 +61,11 @@ namespace OpenSea
         {
             // Once the target is reached, growth is latched off so the particle never grows again,
             // even after it shrinks back below the target.
-            if (particleSprite.Scale >= newScale && stopGrowing == false)
+            if (particleSprite.Scale >= targetScale && stopGrowing == false)
             {
                 stopGrowing = true;
             }
-            if (particleSprite.Scale < newScale && stopGrowing == false)
+            if (particleSprite.Scale < targetScale && stopGrowing == false)
             {
                 particleSprite.Scale += 0.005f;
             }

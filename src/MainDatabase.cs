@@ -31,7 +31,7 @@ namespace OpenSea
 
         public struct Waves
         {
-            public static byte santoDomingoBeach = 0;
+            public static byte beachDirection = 0;
         }
 
         public struct Cannonballs

@@ -46,11 +46,10 @@ namespace OpenSea
         public static int Health { get { return health; } set { health = value; } }
         public static float Speed { get { return speed; } set { speed = value; } }
         /// <summary>
-        /// Despite the name, this exposes the reload counter, where 100 means ready, not a count of
-        /// loaded cannons.
+        /// The reload counters, where 100 means ready.
         /// </summary>
-        public static byte LeftCannonsLoaded { get { return fireWaitLeft; } set { fireWaitLeft = value; } }
-        public static byte RightCannonsLoaded { get { return fireWaitRight; } set { fireWaitRight = value; } }
+        public static byte FireWaitLeft { get { return fireWaitLeft; } set { fireWaitLeft = value; } }
+        public static byte FireWaitRight { get { return fireWaitRight; } set { fireWaitRight = value; } }
         public static Sprite ShipSprite { get { return sprite; } set { sprite = value; } }
         public static bool StopFiringLeft { get { return stopFiringLeft; } set { stopFiringLeft = value; } }
         public static bool StopFiringRight { get { return stopFiringRight; } set { stopFiringRight = value; } }

@@ -64,7 +64,7 @@ namespace OpenSea
         /// </summary>
         static bool noAccess;
 
-        static short santoDomingoWaveHeight;
+        static short waveHeight;
 
         public static bool FreezeSubinterface
         {
@@ -106,7 +106,7 @@ namespace OpenSea
 
             freezeSubinterface = false;
 
-            santoDomingoWaveHeight = 500;
+            waveHeight = 500;
 
             // Subscribed for the whole game, so hover logic and the wave timer run even while the
             // world map is shown.
@@ -116,32 +116,32 @@ namespace OpenSea
         /// <summary>
         /// Bobs the wave sprite between Y 500 and 530, one pixel per interval. Direction flips only
         /// at exactly 500 or 530, so the height must start on a value reached by single steps.
-        /// Despite the name, it also moves Port Royal's waves.
+        /// It moves the waves of both colonies.
         /// </summary>
-        private static void SantoDomingoWaves()
+        private static void UpdateWaves()
         {
             waveTimer += Constants.ContentConsts.gameTimeMilliseconds;
             if (waveTimer > waveInterval)
             {
-                if (santoDomingoWaveHeight == 500)
+                if (waveHeight == 500)
                 {
-                    MainDatabase.Waves.santoDomingoBeach = Constants.Waves.beachUp;
+                    MainDatabase.Waves.beachDirection = Constants.Waves.beachUp;
                 }
-                else if (santoDomingoWaveHeight == 530)
+                else if (waveHeight == 530)
                 {
-                    MainDatabase.Waves.santoDomingoBeach = Constants.Waves.beachDown;
+                    MainDatabase.Waves.beachDirection = Constants.Waves.beachDown;
                 }
 
-                switch (MainDatabase.Waves.santoDomingoBeach)
+                switch (MainDatabase.Waves.beachDirection)
                 {
                     case Constants.Waves.beachDown:
-                        santoDomingoWaveHeight--;
-                        waves.Y = santoDomingoWaveHeight;
+                        waveHeight--;
+                        waves.Y = waveHeight;
                         break;
 
                     case Constants.Waves.beachUp:
-                        santoDomingoWaveHeight++;
-                        waves.Y = santoDomingoWaveHeight;
+                        waveHeight++;
+                        waves.Y = waveHeight;
                         break;
                 }
                 waveTimer = 0f;
@@ -220,7 +220,7 @@ namespace OpenSea
 
                 waves.AssetName = "Textures/wave";
                 waves.X = -5;
-                // Resets wave Y, but santoDomingoWaveHeight keeps its value, so the next wave step
+                // Resets wave Y, but waveHeight keeps its value, so the next wave step
                 // jumps back to the stored height.
                 waves.Y = 500;
 
@@ -370,7 +370,7 @@ namespace OpenSea
 
         static void Engine_GameUpdated()
         {
-            SantoDomingoWaves();
+            UpdateWaves();
 
             MouseState mouseState = Mouse.GetState();
 

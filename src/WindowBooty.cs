@@ -185,28 +185,28 @@ namespace OpenSea
             {   
                 // RandomNumber is called with an upper bound of 20 for boarding and 10 for sinking
                 // (integer division by 1 or 2); a decrease of 0 would throw a divide-by-zero.
-                int temp1 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
-                int temp2 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
-                int temp3 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
-                int temp4 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
-                int temp5 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
-                int temp6 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
-                int temp7 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
-                int temp8 = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int rum = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int tobacco = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int beef = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int coconut = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int bricks = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int fruits = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int boardingWeapons = CollectionOfMethods.RandomNumber(0, 20 / decrease);
+                int cannonWeapons = CollectionOfMethods.RandomNumber(0, 20 / decrease);
 
-                int sum = temp1 + temp2 + temp3 + temp4 + temp5 + temp6 + temp7 + temp8;
+                int sum = rum + tobacco + beef + coconut + bricks + fruits + boardingWeapons + cannonWeapons;
                 // Only a sum within maxCargo is copied into the fields, so the fields never hold a
                 // partly updated draw.
                 if (sum <= MainDatabase.EnemyShip.maxCargo)
                 {
-                    rumQuantityInt = temp1;
-                    tobaccoQuantityInt = temp2;
-                    beefQuantityInt = temp3;
-                    coconutQuantityInt = temp4;
-                    bricksQuantityInt = temp5;
-                    fruitsQuantityInt = temp6;
-                    boardingWeaponsQuantityInt = temp7;
-                    cannonWeaponsQuantityInt = temp8;
+                    rumQuantityInt = rum;
+                    tobaccoQuantityInt = tobacco;
+                    beefQuantityInt = beef;
+                    coconutQuantityInt = coconut;
+                    bricksQuantityInt = bricks;
+                    fruitsQuantityInt = fruits;
+                    boardingWeaponsQuantityInt = boardingWeapons;
+                    cannonWeaponsQuantityInt = cannonWeapons;
 
                     break;
                 }
