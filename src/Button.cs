@@ -154,8 +154,8 @@ namespace OpenSea
 
                     switch (functionNum)
                     {
-                        case 5:
-                            // Code 5 only raises the flag; the window that owns the button reads
+                        case Constants.ButtonID.closeButton:
+                            // The close code only raises the flag; the window that owns the button reads
                             // it and closes itself.
                             TownScene.NoAccess = true;
                             break;
@@ -184,12 +184,12 @@ namespace OpenSea
                             }
                             break;
                         //battle window
-                        case 22:
+                        case Constants.ButtonID.meetingAttack:
                             BattleScene.ChangeSceneToBattle();
                             WindowMeeting.Hide();
                             break;
 
-                        case 23:
+                        case Constants.ButtonID.meetingKeepSailing:
                             WorldMapScene.ChangeContentToDefault();
                             WorldMapScene.ContinueSailingRoute();
                             WindowMeeting.Hide();
@@ -214,10 +214,10 @@ namespace OpenSea
                         case 21:
                             switch (MainDatabase.currentColony)
                             {
-                                case 0:
+                                case Constants.BasicConsts.Colonies.santoDomingo:
                                     TownScene.ChangeSceneToSantoDomingo();
                                     break;
-                                case 1:
+                                case Constants.BasicConsts.Colonies.portRoyal:
                                     TownScene.ChangeSceneToPortRoyal();
                                     break;
                             }
@@ -289,7 +289,7 @@ namespace OpenSea
                             break;
 
                         //open news window
-                        case 24:
+                        case Constants.ButtonID.meetingNews:
                             WindowMeeting.ShowNews();
                             break;
 
@@ -365,31 +365,31 @@ namespace OpenSea
                             WindowTavern.HearTheNews();
                             break;
                         //ship repair
-                        case 46:
+                        case Constants.ButtonID.shipyardRepair:
                             WindowShipyard.RepairShip();
                             break;
                         //show all galleons
-                        case 47:
+                        case Constants.ButtonID.shipyardGalleon:
                             WindowShipyard.GalleonTradeMode();
                             break;
                         //show all fleuts
-                        case 48:
+                        case Constants.ButtonID.shipyardFleut:
                             WindowShipyard.FleutTradeMode();
                             break;
                         //show all caravels
-                        case 49:
+                        case Constants.ButtonID.shipyardCaravel:
                             WindowShipyard.CaravelTradeMode();
                             break;
                         //show all barques
-                        case 50:
+                        case Constants.ButtonID.shipyardBarque:
                             WindowShipyard.BarqueTradeMode();
                             break;
                         //exit from upgrades window
-                        case 53:
+                        case Constants.ButtonID.shipyardBack:
                             WindowShipyard.BackToShipyard();
                             break;
                         //buy a ship
-                        case 51:
+                        case Constants.ButtonID.shipyardBuyShip:
                             WindowShipyard.BuyShip();
                             break;
                         //pray in church

@@ -59,7 +59,7 @@ namespace OpenSea.Constants
     /// </summary>
     static class ButtonID
     {
-        public const byte shipyardCloseButton = 5;
+        public const byte closeButton = 5;
         public const byte meetingAttack = 22;
         public const byte meetingKeepSailing = 23;
         public const byte meetingNews = 24;

@@ -31,7 +31,7 @@ namespace OpenSea
 
         public struct Waves
         {
-            public static byte beachDirection = 0;
+            public static byte beachDirection = Constants.Waves.beachUp;
         }
 
         public struct Cannonballs
@@ -487,7 +487,7 @@ namespace OpenSea
         public static int currentMonth = 3;
         public static int currentYear = 1667;
 
-        public static byte currentColony = 0;
+        public static byte currentColony = Constants.BasicConsts.Colonies.santoDomingo;
 
         public static Matrix viewMatrix;
         public static Matrix projectionMatrix;

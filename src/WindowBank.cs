@@ -38,7 +38,7 @@ namespace OpenSea
 
             /*Closing*/
             closeButton = new Button("Sprites/interface/buttons/window/x", "Sprites/interface/buttons/window/x",
-                630, windowImage.Y + 50, 5);
+                630, windowImage.Y + 50, ButtonID.closeButton);
             closeButton.Hide();
 
             /*Message*/
@@ -129,7 +129,7 @@ namespace OpenSea
             switch (MainDatabase.currentColony)
             {
                 //Santo Domingo
-                case (0):
+                case BasicConsts.Colonies.santoDomingo:
                     // A colony's deposit panel shows either the amount picker or the withdraw
                     // button, never both, chosen by whether that colony's deposit is zero.
                     if (MainDatabase.Banks.depositSantoDomingo == 0)
@@ -147,7 +147,7 @@ namespace OpenSea
                     break;
 
                 //Port Royal
-                case (1):
+                case BasicConsts.Colonies.portRoyal:
                     if (MainDatabase.Banks.depositPortRoyal == 0)
                         ZeroDeposit();
                     else
@@ -191,10 +191,10 @@ namespace OpenSea
             // that colony's credit field is updated.
             switch (MainDatabase.currentColony)
             {
-                case (0):
+                case BasicConsts.Colonies.santoDomingo:
                     returnCredit.Text = "You must return the credit, total: " + MainDatabase.Banks.creditSantoDomingo.ToString() + " gp";
                     break;
-                case (1):
+                case BasicConsts.Colonies.portRoyal:
                     returnCredit.Text = "You must return the credit, total: " + MainDatabase.Banks.creditPortRoyal.ToString() + " gp";
                     break;
             }
@@ -217,10 +217,10 @@ namespace OpenSea
             // label.
             switch (MainDatabase.currentColony)
             {
-                case (0):
+                case BasicConsts.Colonies.santoDomingo:
                     totalDeposit.Text = "Your deposit in Santo Domingo: " + MainDatabase.Banks.depositSantoDomingo.ToString() + " gp";
                     break;
-                case (1):
+                case BasicConsts.Colonies.portRoyal:
                     totalDeposit.Text = "Your deposit in Port Royal: " + MainDatabase.Banks.depositPortRoyal.ToString() + " gp";
                     break;
             }
@@ -272,13 +272,13 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case (0):
+                case BasicConsts.Colonies.santoDomingo:
                     // The whole deposit is withdrawn at once; there is no partial withdrawal.
                     MainDatabase.currentBalance += MainDatabase.Banks.depositSantoDomingo;
                     MainDatabase.Banks.depositSantoDomingo = 0;
                     ZeroDeposit();
                     break;
-                case (1):
+                case BasicConsts.Colonies.portRoyal:
                     MainDatabase.currentBalance += MainDatabase.Banks.depositPortRoyal;
                     MainDatabase.Banks.depositPortRoyal = 0;
                     ZeroDeposit();
@@ -313,14 +313,14 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case (0):
+                case BasicConsts.Colonies.santoDomingo:
                     // The loan overwrites the colony's credit rather than adding to it;
                     // NonZeroCredit then hides the picker so a second loan cannot be taken while
                     // one is open.
                     MainDatabase.Banks.creditSantoDomingo = (int)creditSum;
                     MainDatabase.currentBalance += MainDatabase.Banks.creditSantoDomingo;
                     break;
-                case (1):
+                case BasicConsts.Colonies.portRoyal:
                     MainDatabase.Banks.creditPortRoyal = (int)creditSum;
                     MainDatabase.currentBalance += MainDatabase.Banks.creditPortRoyal;
                     break;
@@ -335,13 +335,13 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case (0):
+                case BasicConsts.Colonies.santoDomingo:
                     // The full loan is repaid at once; nothing here checks that the balance covers
                     // it, so the balance can go below the loan amount.
                     MainDatabase.currentBalance -= MainDatabase.Banks.creditSantoDomingo;
                     MainDatabase.Banks.creditSantoDomingo = 0;
                     break;
-                case (1):
+                case BasicConsts.Colonies.portRoyal:
                     MainDatabase.currentBalance -= MainDatabase.Banks.creditPortRoyal;
                     MainDatabase.Banks.creditPortRoyal = 0;
                     break;
@@ -354,7 +354,7 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case (0):
+                case BasicConsts.Colonies.santoDomingo:
                     // The deposit overwrites the colony's stored deposit; the picker is only shown
                     // when that deposit is zero, so nothing is lost.
                     MainDatabase.Banks.depositSantoDomingo = (int)depositSum;
@@ -362,7 +362,7 @@ namespace OpenSea
                     // covers it.
                     MainDatabase.currentBalance -= MainDatabase.Banks.depositSantoDomingo;
                     break;
-                case (1):
+                case BasicConsts.Colonies.portRoyal:
                     MainDatabase.Banks.depositPortRoyal = (int)depositSum;
                     MainDatabase.currentBalance -= MainDatabase.Banks.depositPortRoyal;
                     break;

@@ -13,8 +13,7 @@ namespace OpenSea
         static Button closeButton;
 
         /// <summary>
-        /// The value 3 is checked against WindowMode constants; UpdateContent does nothing while it
-        /// equals IDLE.
+        /// Checked against WindowMode constants; UpdateContent does nothing while it equals IDLE.
         /// </summary>
         static byte windowMode;
 
@@ -37,7 +36,7 @@ namespace OpenSea
 
         static WindowCargo()
         {
-            windowMode = 3;
+            windowMode = OpenSea.Constants.WindowMode.IDLE;
 
             // Created with Y of 650; Hide later resets Y to gameHeight, which is where the closed
             // position comes from.
@@ -48,7 +47,7 @@ namespace OpenSea
             // plus 50 whenever the window is drawn.
             closeButton = new Button("Sprites/interface/buttons/window/x",
                 "Sprites/interface/buttons/window/x",
-                                630, 999, 5);
+                                630, 999, Constants.ButtonID.closeButton);
 
             closeButton.Hide();
 

@@ -45,7 +45,7 @@ namespace OpenSea
             windowImage.Hide();
 
             closeButton = new Button("Sprites/interface/buttons/window/x", "Sprites/interface/buttons/window/x", 630,
-                windowImage.Y + 50, 5);
+                windowImage.Y + 50, Constants.ButtonID.closeButton);
             closeButton.Hide();
 
             prayButton = new Button("Sprites/interface/buttons/window/pray", "Sprites/interface/buttons/window/pray", 357,

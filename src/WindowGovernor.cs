@@ -27,7 +27,7 @@ namespace OpenSea
             windowImage.Hide();
 
             closeButton = new Button("Sprites/interface/buttons/window/x", "Sprites/interface/buttons/window/x", 630,
-                windowImage.Y + 50, 5);
+                windowImage.Y + 50, Constants.ButtonID.closeButton);
             closeButton.Hide();
 
             missionText = new StringSprite(320, 300, "Sink a French ship", Constants.ContentConsts.theContentManager.Load<SpriteFont>("Fonts/Font2"),

@@ -30,7 +30,7 @@ namespace OpenSea
             // The buttons are placed by DrawContent from windowImage.Y before they are seen.
             closeButton = new Button("Sprites/interface/buttons/window/x",
                 "Sprites/interface/buttons/window/x",
-                                630, 999, 5);
+                                630, 999, Constants.ButtonID.closeButton);
             closeButton.Hide();
 
             backButton = new Button("Sprites/interface/buttons/window/backToLogbook",

@@ -21,7 +21,7 @@ namespace OpenSea
                                      "Sprites/interface/windowsBg/prison", 0.08f);
             windowImage.Hide();
             closeButton = new Button("Sprites/interface/buttons/window/x",
-            "Sprites/interface/buttons/window/x", 630, windowImage.Y + 50, 5);
+            "Sprites/interface/buttons/window/x", 630, windowImage.Y + 50, Constants.ButtonID.closeButton);
 
             closeButton.Hide();
 

@@ -34,7 +34,7 @@ namespace OpenSea
             // DrawContent moves the button to windowImage.Y plus 50 before it is seen.
             closeButton = new Button("Sprites/interface/buttons/window/x",
                 "Sprites/interface/buttons/window/x",
-                                630, 999, 5);
+                                630, 999, Constants.ButtonID.closeButton);
             closeButton.Hide();
 
             franceText = new StringSprite(0, windowImage.Y, "France",

@@ -10,8 +10,8 @@ namespace OpenSea
 {
     /// <summary>
     /// Static window that slides up from below the screen to show the player's ship figures.
-    /// windowMode drives it: 0 sliding up, 1 open and waiting for the close button, 2 sliding down,
-    /// 3 hidden and idle.
+    /// windowMode drives it: APPEARING sliding up, OPENED waiting for the close button, CLOSING
+    /// sliding down, IDLE hidden.
     /// </summary>
     static class WindowShip
     {
@@ -36,8 +36,8 @@ namespace OpenSea
 
         static WindowShip()
         {
-            // Starts at 3 so UpdateContent does nothing until OpenAnimated sets mode 0.
-            windowMode = 3;
+            // Starts IDLE so UpdateContent does nothing until OpenAnimated sets APPEARING.
+            windowMode = OpenSea.Constants.WindowMode.IDLE;
 
             // Starts at Y 650, below the visible area, so the first slide-up begins off screen.
             windowImage = new Sprite(250, 650, "Sprites/interface/windowsBg/ship", 0.07f);
@@ -46,7 +46,7 @@ namespace OpenSea
             // The Y of 999 is only a placeholder; DrawContent always sets the button to
             // windowImage.Y + 50 before it is seen.
             closeButton = new Button("Sprites/interface/buttons/window/x", "Sprites/interface/buttons/window/x", 630,
-                999, 5);
+                999, Constants.ButtonID.closeButton);
             closeButton.Hide();
 
             // Every label is built at X 0 and hidden; DrawContent places them relative to the
@@ -94,25 +94,25 @@ namespace OpenSea
         }
 
         /// <summary>
-        /// Runs once per frame while subscribed. Mode 3 skips all work, so a stale subscription is
+        /// Runs once per frame while subscribed. IDLE skips all work, so a stale subscription is
         /// harmless but wasted.
         /// </summary>
         static void UpdateContent()
         {
-            if (windowMode != 3)
+            if (windowMode != OpenSea.Constants.WindowMode.IDLE)
             {
-                if (windowMode == 0)
+                if (windowMode == OpenSea.Constants.WindowMode.APPEARING)
                 {
                     // Slides 7 pixels per frame. From 650, stopping at 180 or below takes 68
                     // frames and ends at Y 174, since 650 - 67 * 7 = 181 is still above 180.
                     windowImage.Y -= 7;
                     if (windowImage.Y <= 180)
                     {
-                        windowMode = 1;
+                        windowMode = OpenSea.Constants.WindowMode.OPENED;
                     }
                     DrawContent();
                 }
-                else if (windowMode == 2)
+                else if (windowMode == OpenSea.Constants.WindowMode.CLOSING)
                 {
                     windowImage.Y += 7;
                     // Once the window passes the bottom edge, Hide unsubscribes and resets Y to
@@ -120,20 +120,20 @@ namespace OpenSea
                     if (windowImage.Y > Constants.ContentConsts.gameHeight)
                     {
                         Hide();
-                        // Hide already sets mode 3; this repeats it.
-                        windowMode = 3;
+                        // Hide already sets IDLE; this repeats it.
+                        windowMode = OpenSea.Constants.WindowMode.IDLE;
                     }
                     // Redraws after Hide, so the hidden labels still get positions for the final
                     // frame.
                     DrawContent();
                 }
-                else if (windowMode == 1)
+                else if (windowMode == OpenSea.Constants.WindowMode.OPENED)
                 {
                     // A click only starts the slide-down; the window stays interactive-blocking
-                    // until mode 2 finishes.
+                    // until CLOSING finishes.
                     if (closeButton.OnClick == true)
                     {
-                        windowMode = 2;
+                        windowMode = OpenSea.Constants.WindowMode.CLOSING;
                     }
                     DrawContent();
                 }
@@ -191,11 +191,11 @@ namespace OpenSea
         }
 
         /// <summary>
-        /// Public entry point; setting mode 0 before Show makes the first update begin sliding up.
+        /// Public entry point; setting APPEARING before Show makes the first update begin sliding up.
         /// </summary>
         public static void OpenAnimated()
         {
-            windowMode = 0;
+            windowMode = OpenSea.Constants.WindowMode.APPEARING;
 
             Show();
         }
@@ -265,7 +265,7 @@ namespace OpenSea
 
             // Parks the window at the bottom edge so the next OpenAnimated slides up from there.
             windowImage.Y = Constants.ContentConsts.gameHeight;
-            windowMode = 3;
+            windowMode = OpenSea.Constants.WindowMode.IDLE;
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace OpenSea
             windowImage = new Sprite(250, 180, "Sprites/interface/windowsBg/shipyard", 0.08f);
             windowImage.Hide();
 
-            closeButton = new Button("Sprites/interface/buttons/window/x", "Sprites/interface/buttons/window/x", 630, windowImage.Y + 50, ButtonID.shipyardCloseButton);
+            closeButton = new Button("Sprites/interface/buttons/window/x", "Sprites/interface/buttons/window/x", 630, windowImage.Y + 50, ButtonID.closeButton);
             closeButton.Hide();
 
             shipHealth = new StringSprite(windowImage.X + 115, windowImage.Y + 290, "", ContentConsts.theContentManager.Load <SpriteFont>("Fonts/DefaultFont"), InterfaceConsts.colorInfo_2);

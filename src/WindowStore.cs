@@ -44,7 +44,7 @@ namespace OpenSea
         {
             windowImage = new Sprite(250, 180, @"Sprites/interface/windowsBg/store", 0.07f);
             windowImage.Hide();
-            closeButton = new Button(@"Sprites/interface/buttons/window/x", @"Sprites/interface/buttons/window/x", 630, windowImage.Y + 50, 5);
+            closeButton = new Button(@"Sprites/interface/buttons/window/x", @"Sprites/interface/buttons/window/x", 630, windowImage.Y + 50, ButtonID.closeButton);
             closeButton.Hide();
             coconutButton = new Button(@"Sprites/interface/buttons/window/storeicons/coconutStore", @"Sprites/interface/buttons/window/storeicons/coconutStore", 570, 310, 26);
             coconutButton.Hide();
@@ -179,7 +179,7 @@ namespace OpenSea
                         // balance and labels are still refreshed below.
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 // An empty store or a balance below the price blocks the
                                 // purchase, so store stock and the balance never go below zero
                                 // through this path. The hold still counts as having room, so the
@@ -191,7 +191,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.coconutPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.coconutQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.coconutPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.coconutQuantity--;
@@ -204,7 +204,7 @@ namespace OpenSea
                     case 4:
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 if (MainDatabase.Stores.SantoDomingoStore.beefQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.beefPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.beefQuantity--;
@@ -212,7 +212,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.beefPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.beefQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.beefPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.beefQuantity--;
@@ -225,7 +225,7 @@ namespace OpenSea
                     case 2:
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 if (MainDatabase.Stores.SantoDomingoStore.bricksQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.bricksPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.bricksQuantity--;
@@ -233,7 +233,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.bricksPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.bricksQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.bricksPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.bricksQuantity--;
@@ -246,7 +246,7 @@ namespace OpenSea
                     case 1:
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 if (MainDatabase.Stores.SantoDomingoStore.cannonballsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.cannonballsPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.cannonballsQuantity--;
@@ -254,7 +254,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.cannonballsPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.cannonballsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.cannonballsPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.cannonballsQuantity--;
@@ -267,7 +267,7 @@ namespace OpenSea
                     case 5:
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 if (MainDatabase.Stores.SantoDomingoStore.fruitsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.fruitsPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.fruitsQuantity--;
@@ -275,7 +275,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.fruitsPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.fruitsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.fruitsPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.fruitsQuantity--;
@@ -288,7 +288,7 @@ namespace OpenSea
                     case 6:
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 if (MainDatabase.Stores.SantoDomingoStore.rumQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.rumPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.rumQuantity--;
@@ -296,7 +296,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.rumPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.rumQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.rumPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.rumQuantity--;
@@ -309,7 +309,7 @@ namespace OpenSea
                     case 3:
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 if (MainDatabase.Stores.SantoDomingoStore.tobaccoQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.tobaccoPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.tobaccoQuantity--;
@@ -317,7 +317,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.tobaccoPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.tobaccoQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.tobaccoPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.tobaccoQuantity--;
@@ -330,7 +330,7 @@ namespace OpenSea
                     case 0:
                         switch (MainDatabase.currentColony)
                         {
-                            case 0:
+                            case BasicConsts.Colonies.santoDomingo:
                                 if (MainDatabase.Stores.SantoDomingoStore.weaponsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.SantoDomingoStore.weaponsPrice)
                                 {
                                     MainDatabase.Stores.SantoDomingoStore.weaponsQuantity--;
@@ -338,7 +338,7 @@ namespace OpenSea
                                     MainDatabase.currentBalance -= MainDatabase.Stores.SantoDomingoStore.weaponsPrice;
                                 }
                                 break;
-                            case 1:
+                            case BasicConsts.Colonies.portRoyal:
                                 if (MainDatabase.Stores.PortRoyalStore.weaponsQuantity > 0 && MainDatabase.currentBalance >= MainDatabase.Stores.PortRoyalStore.weaponsPrice)
                                 {
                                     MainDatabase.Stores.PortRoyalStore.weaponsQuantity--;
@@ -370,7 +370,7 @@ namespace OpenSea
                 case 7:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             // The check is on the player's hold, not the store, so the hold count
                             // never goes below zero. Both colony branches test the same CargoGoods
                             // field because there is one hold shared by every port.
@@ -381,7 +381,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.coconutPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.coconutQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.coconutQuantity++;
@@ -394,7 +394,7 @@ namespace OpenSea
                 case 4:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             if (MainDatabase.CargoGoods.beefQuantity > 0)
                             {
                                 MainDatabase.Stores.SantoDomingoStore.beefQuantity++;
@@ -402,7 +402,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.beefPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.beefQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.beefQuantity++;
@@ -415,7 +415,7 @@ namespace OpenSea
                 case 2:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             if (MainDatabase.CargoGoods.bricksQuantity > 0)
                             {
                                 MainDatabase.Stores.SantoDomingoStore.bricksQuantity++;
@@ -423,7 +423,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.bricksPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.bricksQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.bricksQuantity++;
@@ -436,7 +436,7 @@ namespace OpenSea
                 case 1:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             if (MainDatabase.CargoGoods.cannonballsQuantity > 0)
                             {
                                 MainDatabase.Stores.SantoDomingoStore.cannonballsQuantity++;
@@ -444,7 +444,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.cannonballsPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.cannonballsQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.cannonballsQuantity++;
@@ -457,7 +457,7 @@ namespace OpenSea
                 case 5:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             if (MainDatabase.CargoGoods.fruitsQuantity > 0)
                             {
                                 MainDatabase.Stores.SantoDomingoStore.fruitsQuantity++;
@@ -465,7 +465,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.fruitsPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.fruitsQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.fruitsQuantity++;
@@ -478,7 +478,7 @@ namespace OpenSea
                 case 6:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             if (MainDatabase.CargoGoods.rumQuantity > 0)
                             {
                                 MainDatabase.Stores.SantoDomingoStore.rumQuantity++;
@@ -486,7 +486,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.rumPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.rumQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.rumQuantity++;
@@ -499,7 +499,7 @@ namespace OpenSea
                 case 3:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             if (MainDatabase.CargoGoods.tobaccoQuantity > 0)
                             {
                                 MainDatabase.Stores.SantoDomingoStore.tobaccoQuantity++;
@@ -507,7 +507,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.tobaccoPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.tobaccoQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.tobaccoQuantity++;
@@ -520,7 +520,7 @@ namespace OpenSea
                 case 0:
                     switch (MainDatabase.currentColony)
                     {
-                        case 0:
+                        case BasicConsts.Colonies.santoDomingo:
                             if (MainDatabase.CargoGoods.weaponsQuantity > 0)
                             {
                                 MainDatabase.Stores.SantoDomingoStore.weaponsQuantity++;
@@ -528,7 +528,7 @@ namespace OpenSea
                                 MainDatabase.currentBalance += MainDatabase.Stores.SantoDomingoStore.weaponsPrice;
                             }
                             break;
-                        case 1:
+                        case BasicConsts.Colonies.portRoyal:
                             if (MainDatabase.CargoGoods.weaponsQuantity > 0)
                             {
                                 MainDatabase.Stores.PortRoyalStore.weaponsQuantity++;
@@ -555,7 +555,7 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     switch (tradeState)
                     {
                         case 7:
@@ -600,7 +600,7 @@ namespace OpenSea
                             break;
                     }
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     switch (tradeState)
                     {
                         case 7:
@@ -659,11 +659,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.coconutPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.coconutQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.coconutPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.coconutQuantity.ToString();
                     break;
@@ -680,11 +680,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.rumPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.rumQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.rumPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.rumQuantity.ToString();
                     break;
@@ -701,11 +701,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.fruitsPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.fruitsQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.fruitsPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.fruitsQuantity.ToString();
                     break;
@@ -722,11 +722,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.beefPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.beefQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.beefPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.beefQuantity.ToString();
                     break;
@@ -743,11 +743,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.tobaccoPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.tobaccoQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.tobaccoPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.tobaccoQuantity.ToString();
                     break;
@@ -764,11 +764,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.bricksPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.bricksQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.bricksPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.bricksQuantity.ToString();
                     break;
@@ -785,11 +785,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.cannonballsPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.cannonballsQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.cannonballsPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.cannonballsQuantity.ToString();
                     break;
@@ -806,11 +806,11 @@ namespace OpenSea
         {
             switch (MainDatabase.currentColony)
             {
-                case 0:
+                case BasicConsts.Colonies.santoDomingo:
                     priceNum.Text = MainDatabase.Stores.SantoDomingoStore.weaponsPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.SantoDomingoStore.weaponsQuantity.ToString();
                     break;
-                case 1:
+                case BasicConsts.Colonies.portRoyal:
                     priceNum.Text = MainDatabase.Stores.PortRoyalStore.weaponsPrice.ToString();
                     inStockNum.Text = MainDatabase.Stores.PortRoyalStore.weaponsQuantity.ToString();
                     break;

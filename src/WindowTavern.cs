@@ -35,7 +35,7 @@ namespace OpenSea
             windowImage.Hide();
 
             closeButton = new Button("Sprites/interface/buttons/window/x", "Sprites/interface/buttons/window/x", 630,
-                windowImage.Y + 50, 5);
+                windowImage.Y + 50, Constants.ButtonID.closeButton);
             closeButton.Hide();
 
             hiringText = new StringSprite(320, 300, "Sailors to hire", Constants.ContentConsts.theContentManager.Load<SpriteFont>("Fonts/Font2"),
