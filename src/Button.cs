@@ -155,8 +155,8 @@ namespace OpenSea
                     switch (functionNum)
                     {
                         case Constants.ButtonID.closeButton:
-                            // The close code only raises the flag; the window that owns the button reads
-                            // it and closes itself.
+                            // The close code only raises the flag; the window that owns the button
+                            // reads it and closes itself.
                             TownScene.NoAccess = true;
                             break;
                         //cargo window

@@ -83,7 +83,7 @@ namespace OpenSea
                // over several hits it keeps the remaining health fraction. For example, 100
                // maxHealth at 80 and then 60 health gives speed × 0.8 × 0.75 = × 0.6. A hit that
                // sinks the ship, or lands on a sunk one, sets it to 0.
-               float speedFactor = (float)Math.Max(0, EnemyShip.Health) / (float)Math.Max(1, EnemyShip.Health + MainDatabase.PlayerShip.cannonsPower);
+               float speedFactor = (float)Math.Max(0, EnemyShip.Health) / Math.Max(1, EnemyShip.Health + MainDatabase.PlayerShip.cannonsPower);
                MainDatabase.EnemyShip.maxSpeed *= speedFactor;  //тупое вычитание из максимальной скорости
             }
         }
@@ -101,11 +101,11 @@ namespace OpenSea
                 MainDatabase.Cannonballs.ToRemove.Add(this);                                     //remove this
                 // Health bar loss in percent, e.g. enemy power 10 against player max 50 gives 20.
                 // The cast truncates, so 10 against 30 gives 33.
-                float healthLossPercent = (float)MainDatabase.EnemyShip.cannonsPower / (float)MainDatabase.PlayerShip.maxHealth * 100.0f;
+                float healthLossPercent = (float)MainDatabase.EnemyShip.cannonsPower / MainDatabase.PlayerShip.maxHealth * 100.0f;
                 GameInterface.HealthBar.Decrease((int)healthLossPercent);    //уменьшаем отображение полоски ХП на этот показатель в процентах
                 PlayerShip.Health -= MainDatabase.EnemyShip.cannonsPower; //вычитаем у нас здоровье, равное мощности пушек врага
                 // Scaled as for the enemy ship above: health after this hit over health before it.
-                float speedFactor = (float)Math.Max(0, PlayerShip.Health) / (float)Math.Max(1, PlayerShip.Health + MainDatabase.EnemyShip.cannonsPower);
+                float speedFactor = (float)Math.Max(0, PlayerShip.Health) / Math.Max(1, PlayerShip.Health + MainDatabase.EnemyShip.cannonsPower);
                 MainDatabase.PlayerShip.maxSpeed *= speedFactor;  //тупое вычитание из максимальной скорости
             }
         }

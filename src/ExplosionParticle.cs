@@ -38,12 +38,12 @@ namespace OpenSea
             passive = false;
             // The position is jittered by the random offset, the scale is a random fraction of
             // 0.4, and the rotation is a random angle up to 2π.
-            particleSprite = new Sprite((int)(x + CollectionOfMethods.RandomNumber(0, 20)), (int)(y + CollectionOfMethods.RandomNumber(0, 20)), 
+            particleSprite = new Sprite(x + CollectionOfMethods.RandomNumber(0, 20), y + CollectionOfMethods.RandomNumber(0, 20), 
                 "Particles/explosion", 0.06f, (byte)Sprite.Type.alphaedWithRotation,
                 0.4f*(float)CollectionOfMethods.RandomRationalNumber(), MathHelper.TwoPi*(float)CollectionOfMethods.RandomRationalNumber());
             // Growth target is double the starting scale, for example 0.2 growing to 0.4.
             targetScale = particleSprite.Scale*2;
-            // Alpha fades by 1–5 per update; the exact range depends on RandomNumber's bounds.
+            // Alpha fades by 1 to 4 per update.
             vanishingRate = (byte)CollectionOfMethods.RandomNumber(1, 5);
         }
 

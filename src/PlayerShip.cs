@@ -136,8 +136,7 @@ namespace OpenSea
             // speed by 1.0, and 1 rad halves it.
             if (Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection) <= MathHelper.Pi)
             {
-                float dif;
-                dif = Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection);
+                float dif = Math.Abs(sprite.Rotation - MainDatabase.Nature.antiWindDirection);
 
                 speed *= dif * 0.5f;
             }

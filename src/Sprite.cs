@@ -300,33 +300,33 @@ namespace OpenSea
             // turns about point 32,16, unlike the plain modes that use Origin.
             if (image != null)
                 cameraSpriteBatch.Draw(image, position, null,
-                    new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation,
+                    new Color(255, 255, 255, (int)alphaValue), rotation,
                     new Vector2(image.Width / 2, image.Height / 2), scale, SpriteEffects.None, layer);
         }
         private void DrawCameraAdditive2D(SpriteBatch cameraSpriteBatch)
         {
             if (image != null)
                 cameraSpriteBatch.Draw(image, position, null,
-                    new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation,
+                    new Color(255, 255, 255, (int)alphaValue), rotation,
                     new Vector2(image.Width / 2, image.Height / 2), scale, SpriteEffects.None, layer);
         }
 
         //Normal
         protected void Draw(SpriteBatch spriteBatch)
         {
-            // The destination width works out to widthLimit, so a sprite with widthLimit 50 on a
+            // The destination width is widthLimit, so a sprite with widthLimit 50 on a
             // 100 wide texture shows its left half at natural size, while the height always stays
             // the full texture height.
             if (image != null)
-                spriteBatch.Draw(image, new Rectangle((int)position.X, (int)position.Y, image.Width - (image.Width - widthLimit), image.Height), 
-                    new Rectangle(0, 0, widthLimit, heightLimit), new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation, origin, 
+                spriteBatch.Draw(image, new Rectangle((int)position.X, (int)position.Y, widthLimit, image.Height), 
+                    new Rectangle(0, 0, widthLimit, heightLimit), new Color(255, 255, 255, (int)alphaValue), rotation, origin, 
                                                                                                                         SpriteEffects.None, layer);
         }
 
         protected void DrawWithScale(SpriteBatch spriteBatch)
         {
             if (image != null)
-                spriteBatch.Draw(image, position, null, new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alphaValue, 0, 255)), rotation, origin, scale,
+                spriteBatch.Draw(image, position, null, new Color(255, 255, 255, (int)alphaValue), rotation, origin, scale,
                                                                                                     SpriteEffects.None, layer);
         }
 

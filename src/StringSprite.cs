@@ -91,7 +91,7 @@ namespace OpenSea
             position = new Vector2(x, y);
             this.text = text;
             this.font = font;
-            this.color = new Color((byte)color.R, (byte)color.G, (byte)color.B, this.alphaValue);
+            this.color = new Color(color.R, color.G, color.B, this.alphaValue);
         }
         public void Show()
         {
@@ -138,10 +138,9 @@ namespace OpenSea
 
         void DrawWithAlpha(SpriteBatch spriteBatch)
         {
-            // alphaValue is a byte, so the clamp never changes it; the color is rebuilt on every
-            // draw so changes to AlphaValue take effect at once.
+            // The color is rebuilt on every draw so changes to AlphaValue take effect at once.
             spriteBatch.DrawString(font, text, position, 
-                new Color((byte)color.R, (byte)color.G, (byte)color.B, (byte)MathHelper.Clamp(alphaValue, 0, 255)),
+                new Color(color.R, color.G, color.B, alphaValue),
                 0, Vector2.Zero, 1f, SpriteEffects.None, 0.05f);
         }
         

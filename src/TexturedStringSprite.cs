@@ -62,10 +62,8 @@ namespace OpenSea
 
         void Engine_Draw2D(SpriteBatch spriteBatch)
         {
-            // The alpha byte is already within 0..255, so the clamp only converts it to the float
-            // and back; the colour is white, so the text keeps its glyph colours and fades through
-            // alpha.
-            spriteBatch.DrawString(font, text, position, new Color(255, 255, 255, (int)(byte)MathHelper.Clamp((float)alpha, 0, 255)));
+            // The colour is white, so the text keeps its glyph colours and fades through alpha.
+            spriteBatch.DrawString(font, text, position, new Color(255, 255, 255, (int)alpha));
         }
 
 
