@@ -6,7 +6,7 @@ using Xunit;
 namespace OpenSea.Tests
 {
     /// <summary>
-    /// The navbar windows (job 13): each is opened the way its navbar button opens it, stepped
+    /// The navbar windows: each is opened the way its navbar button opens it, stepped
     /// until it has slid up, and read through the texts the engine draws.
     /// </summary>
     [Collection("Game")]

@@ -4,7 +4,7 @@ using Xunit;
 namespace OpenSea.Tests
 {
     /// <summary>
-    /// The town's buildings, jobs 6-12: each test calls what the window's buttons call.
+    /// The town's buildings: each test calls what the window's buttons call.
     /// </summary>
     [Collection("Game")]
     public class TownTests
